@@ -1,0 +1,431 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Threading;
+using System.Windows;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Grid;
+
+namespace DALSARIO.Menu.SubMenu_Code
+{
+    public partial class SubMenu_Code_UnOper : System.Windows.Controls.UserControl
+    {
+        /// <summary>
+        /// Its DoWork only sleeps; the real query runs in RunWorkerCompleted on the UI thread, so
+        /// the loading panel gets a chance to draw first.
+        /// </summary>
+        BackgroundWorker bw;
+
+        public SubMenu_Code_UnOper()
+        {
+            InitializeComponent();
+
+            bw = new System.ComponentModel.BackgroundWorker();
+            bw.DoWork += new System.ComponentModel.DoWorkEventHandler(Bw_DoWork);
+            bw.RunWorkerCompleted +=new System.ComponentModel.RunWorkerCompletedEventHandler(Bw_RunWorkerCompleted);
+
+            // Loads rows as soon as the control is built, before it is shown.
+            GetData();
+        }
+
+        private void Bw_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            // Pause on the worker thread so the loading panel becomes visible before the UI thread
+            // blocks on the query.
+            Thread.Sleep(300);
+        }
+
+        private void Bw_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            try
+            {
+                DALSARIO.Entities.XPCUNOPER XParam = new DALSARIO.Entities.XPCUNOPER();
+                // Query runs on the UI thread here, so a slow database call freezes the screen
+                // while the panel shows.
+                List<DALSARIO.Entities.XPCUNOPER> XList = DALSARIO.LIB.XProc.GetProc<DALSARIO.Entities.XPCUNOPER>(eSP.XPCUNOPER_GET, XParam);
+                // Row numbers are 1-based and follow the order the query returns.
+                for ( int n = 0; n < XList.Count; n++ )
+                {
+                    XList[n].No = (n + 1).ToString();
+                }
+                _grid.ItemsSource = XList;
+                _grid.ShowLoadingPanel = false;
+            }
+            catch (System.Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+
+                _grid.ShowLoadingPanel = false;
+                return;
+            }
+        }
+
+
+        #region [이벤트 함수]
+
+        // 이벤트 모음
+        private void txtSearch_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e) { _tv.SearchString = txtSearch.Text.ToString(); }
+
+        #endregion
+
+        #region [데이터 조회]
+        private void GetData()
+        {
+            // Cleared first so the grid shows no stale rows while the panel is up.
+            _grid.ItemsSource = null;
+            _grid.ShowLoadingPanel = true;
+
+            // Throws InvalidOperationException if the worker is still busy, for example when
+            // Search is clicked twice within the 300 ms pause.
+            bw.RunWorkerAsync();
+        }
+        #endregion
+
+        #region [데이터 업무]
+        private void btnAdd_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                TreeListNode treeListNode1 = new TreeListNode() { IsChecked = true };
+                // New rows start checked so Save picks them up; the number is one past the current
+                // row count.
+                treeListNode1.Content = new DALSARIO.Entities.XPCUNOPER() { No = (_tv.Nodes.Count + 1).ToString() };
+                TreeListNode node = treeListNode1;
+
+                // Inserted at the top so a new row is visible without scrolling.
+                _tv.Nodes.Insert(0, node);
+            }
+            catch (System.Exception ex) { }
+        }
+
+        private void btnSave_Click(object sender, EventArgs e) 
+        {
+            try
+            {
+                // Moving focus across rows and cells commits any cell still being edited, so its
+                // value is in the entity before saving.
+                _tv.MoveFirstRow();
+                _tv.MoveLastRow();
+                _tv.MoveNextCell();
+                _tv.MovePrevCell();
+
+                bool isSave = true;
+
+                // Only checked rows are saved; editing a cell checks its row.
+                for (int n = 0; n < _tv.Nodes.Count; n++)
+                {
+
+                    if (_tv.Nodes[n].IsChecked == true)
+                    {
+                        DALSARIO.Entities.XPCUNOPER XParam = _tv.Nodes[n].Content as DALSARIO.Entities.XPCUNOPER;
+                        // A return of zero counts as failure; rows saved earlier in this loop stay
+                        // saved, and the rest are skipped.
+                        if (DALSARIO.LIB.XProc.SetProc<DALSARIO.Entities.XPCUNOPER>(eSP.XPCUNOPER_SET, XParam) == 0)
+                        {
+                            DXMessageBox.Show("데이터 저장에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                            isSave = false;
+                            break;
+                        }
+                    }
+                }
+
+                if (isSave == true)
+                {
+                    DXMessageBox.Show("정상적으로 저장 되었습니다!", "저장", MessageBoxButton.OK, MessageBoxImage.Information);
+                }
+            }
+            catch
+            {
+                return;
+            }
+            finally
+            {
+                // Always reloads, even after a failure or exception, which drops unsaved edits and
+                // clears the checks.
+                GetData();
+            }
+        }
+        private void btnDelete_Click(object sender, EventArgs e) 
+        {
+            try
+            {
+                bool isDelete = true;
+
+                for (int n = 0; n < _tv.Nodes.Count; n++)
+                {
+                    if (_tv.Nodes[n].IsChecked == true)
+                    {
+                        // Index zero marks a row that was added but never saved, so it is skipped
+                        // instead of sent to the delete call.
+                        if ((_tv.Nodes[n].Content as DALSARIO.Entities.XPCUNOPER).UOP_Idx != 0)
+                        {
+                            DALSARIO.Entities.XPCUNOPER XParam = _tv.Nodes[n].Content as DALSARIO.Entities.XPCUNOPER;
+                            if (DALSARIO.LIB.XProc.SetProc<DALSARIO.Entities.XPCUNOPER>(eSP.XPCUNOPER_DEL, XParam) == 0)
+                            {
+                                DXMessageBox.Show("데이터 삭제에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                                isDelete = false;
+                                break;
+                            }
+                        }
+                    }
+                }
+
+                if (isDelete == true)
+                {
+                    DXMessageBox.Show("정상적으로 삭제 되었습니다!", "삭제", MessageBoxButton.OK, MessageBoxImage.Information);
+                }
+            }
+            catch
+            {
+                return;
+            }
+            finally
+            {
+                // Reload also removes unsaved new rows from the grid whether or not they were
+                // deleted.
+                GetData();
+            }
+        }
+        private void btnExcel_Click(object sender, EventArgs e) 
+        {
+            try
+            {
+                // 그리드에 데이터가 없는 경우
+                if (_grid.ItemsSource == null)
+                {
+                    DXMessageBox.Show("내보내기 할 데이터가 존재하지 않습니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
+                else
+                {
+                    // 그리드에 데이터가 있는 경우
+                    System.Collections.Generic.List<DALSARIO.Entities.XPCUNOPER> XList = _grid.ItemsSource as System.Collections.Generic.List<DALSARIO.Entities.XPCUNOPER>;
+
+                    // 하지만 데이터가 0개면...
+                    if (XList.Count == 0)
+                    {
+                        DXMessageBox.Show("데이터가 존재하지 않습니다.\n데이터를 생성한 후에 다시 시도하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
+                    }
+                    else
+                    {
+                        // 데이터가 존재한다면...
+                        // 내보내기 윈도우창을 띄운다.
+                        (new DXWindow() { Width = 1024, Height = 768, Title = "비가동 정보 - 엑셀 내보내기", Content = new DALSARIO.Report.Excel.ExportToExcel_UnOper(XList), WindowStartupLocation = WindowStartupLocation.CenterScreen }).Show();
+                    }
+                }
+            }
+            catch(Exception ex) {
+
+                DXMessageBox.Show(string.Format("Exception : {0}", ex.Message));
+            }
+
+        }
+        #endregion
+
+        private void btnSearch_Click(object sender, EventArgs e) {
+            GetData();
+        }
+
+        private void _tv_CellValueChanging(object sender, DevExpress.Xpf.Grid.TreeList.TreeListCellValueChangedEventArgs e)
+        {
+            // Any cell edit marks its row for the next Save or Delete.
+            e.Node.IsChecked = true;
+        }
+    }
+
+    /// <summary>
+    /// SubMenu_ComCode_Unit.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class SubMenu_ComCode_Unit : System.Windows.Controls.UserControl
+    {
+        BackgroundWorker bw;
+
+        /// <summary>
+        /// Code group filter: both the query and each save are tied to this type.
+        /// </summary>
+        private string _type = "UNIT";
+
+        public SubMenu_ComCode_Unit()
+        {
+            InitializeComponent();
+
+            bw = new System.ComponentModel.BackgroundWorker();
+            bw.DoWork += new System.ComponentModel.DoWorkEventHandler(Bw_DoWork);
+            bw.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(Bw_RunWorkerCompleted);
+
+            GetData();
+        }
+
+        private void Bw_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            // Same pause as the downtime screen so the loading panel draws before the query
+            // blocks.
+            Thread.Sleep(300);
+        }
+
+        private void Bw_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            try
+            {
+                DALSARIO.Entities.XPCCODE XParam = new DALSARIO.Entities.XPCCODE();
+                // Only codes of this group are fetched.
+                XParam.COM_Type = _type;
+
+                List<DALSARIO.Entities.XPCCODE> XList = DALSARIO.LIB.XProc.GetProc<DALSARIO.Entities.XPCCODE>(eSP.XPCCODE_GET, XParam);
+                for (int n = 0; n < XList.Count; n++)
+                {
+                    // Display numbers restart at 1 for each load.
+                    XList[n].No = (n + 1).ToString();
+                }
+                _grid.ItemsSource = XList;
+                _grid.ShowLoadingPanel = false;
+            }
+            catch (System.Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+
+                _grid.ShowLoadingPanel = false;
+                return;
+            }
+        }
+
+
+        #region [이벤트 함수]
+
+        // 이벤트 모음
+        private void txtSearch_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e) { _tv.SearchString = txtSearch.Text.ToString(); }
+
+        #endregion
+
+        #region [데이터 조회]
+        private void GetData()
+        {
+            _grid.ItemsSource = null;
+            _grid.ShowLoadingPanel = true;
+
+            // Throws if a previous load is still within its pause.
+            bw.RunWorkerAsync();
+        }
+        #endregion
+
+        #region [데이터 업무]
+        private void btnAdd_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                TreeListNode treeListNode1 = new TreeListNode() { IsChecked = true };
+                // Numbered one past the current row count and checked so Save includes it.
+                treeListNode1.Content = new DALSARIO.Entities.XPCCODE() { No = (_tv.Nodes.Count + 1).ToString() };
+                TreeListNode node = treeListNode1;
+
+                _tv.Nodes.Insert(0, node);
+            }
+            catch (System.Exception ex) { }
+        }
+
+        private void btnSave_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // Commits a pending cell edit before the checked rows are read.
+                _tv.MoveFirstRow();
+                _tv.MoveLastRow();
+                _tv.MoveNextCell();
+                _tv.MovePrevCell();
+
+                bool isSave = true;
+
+                for (int n = 0; n < _tv.Nodes.Count; n++)
+                {
+
+                    if (_tv.Nodes[n].IsChecked == true)
+                    {
+                        DALSARIO.Entities.XPCCODE XParam = _tv.Nodes[n].Content as DALSARIO.Entities.XPCCODE;
+                        // Forces the group on every row, so a new row lands in this group.
+                        XParam.COM_Type = _type;
+                        // Memo is always sent empty, overwriting any stored memo.
+                        XParam.COM_Memo = "";
+
+                        // Zero means failure; earlier rows remain saved and later ones are not
+                        // tried.
+                        if (DALSARIO.LIB.XProc.SetProc<DALSARIO.Entities.XPCCODE>(eSP.XPCCODE_SET, XParam) == 0)
+                        {
+                            DXMessageBox.Show("데이터 저장에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                            isSave = false;
+                            break;
+                        }
+                    }
+                }
+
+                if (isSave == true)
+                {
+                    DXMessageBox.Show("정상적으로 저장 되었습니다!", "저장", MessageBoxButton.OK, MessageBoxImage.Information);
+                }
+            }
+            catch
+            {
+                return;
+            }
+            finally
+            {
+                // Reload runs whatever happened, clearing checks and unsaved rows.
+                GetData();
+            }
+        }
+        private void btnDelete_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                bool isDelete = true;
+
+                for (int n = 0; n < _tv.Nodes.Count; n++)
+                {
+                    if (_tv.Nodes[n].IsChecked == true)
+                    {
+                        // Rows with index zero were never stored, so nothing is sent for them.
+                        if ((_tv.Nodes[n].Content as DALSARIO.Entities.XPCCODE).COM_Idx != 0)
+                        {
+                            DALSARIO.Entities.XPCCODE XParam = _tv.Nodes[n].Content as DALSARIO.Entities.XPCCODE;
+                            if (DALSARIO.LIB.XProc.SetProc<DALSARIO.Entities.XPCCODE>(eSP.XPCCODE_DEL, XParam) == 0)
+                            {
+                                DXMessageBox.Show("데이터 삭제에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                                isDelete = false;
+                                break;
+                            }
+                        }
+                    }
+                }
+
+                if (isDelete == true)
+                {
+                    DXMessageBox.Show("정상적으로 삭제 되었습니다!", "삭제", MessageBoxButton.OK, MessageBoxImage.Information);
+                }
+            }
+            catch
+            {
+                return;
+            }
+            finally
+            {
+                // Reload after delete, also on failure.
+                GetData();
+            }
+        }
+        private void btnExcel_Click(object sender, EventArgs e)
+        {
+
+        }
+        #endregion
+
+        private void btnSearch_Click(object sender, EventArgs e)
+        {
+            GetData();
+        }
+
+        private void _tv_CellValueChanging(object sender, DevExpress.Xpf.Grid.TreeList.TreeListCellValueChangedEventArgs e)
+        {
+            e.Node.IsChecked = true;
+        }
+    }
+}

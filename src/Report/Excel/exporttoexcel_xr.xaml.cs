@@ -1,0 +1,127 @@
+using System;
+using System.Windows.Controls;
+using System.Windows;
+using DevExpress.Spreadsheet;
+using DevExpress.Xpf.Spreadsheet;
+using DevExpress.Xpf.Core;
+using DevExpress.XtraCharts;
+using System.Collections.Generic;
+using System.Data.Entity;
+using DALSARIO.Entities;
+using DALSARIO.ViewModels;
+using DALSARIO.Pages.Popup;
+using DevExpress.XtraPrinting;
+using DALSARIO.Menu.SubMenu_Analysis;
+
+namespace DALSARIO.Report.Excel
+{
+    /// <summary>
+    /// ExportToExcel_XR.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class ExportToExcel_XR : UserControl
+    {
+        /// <summary>
+        /// Leaves the spreadsheet empty. Only the two-list overload builds the sheets.
+        /// </summary>
+        public ExportToExcel_XR()
+        {
+            InitializeComponent();
+        }
+        /// <summary>
+        /// obj fills the first sheet and obj1 the second, each a List&lt;SPCList&gt;.
+        /// </summary>
+        public ExportToExcel_XR(Object obj, Object obj1)
+        {
+            InitializeComponent();
+            try
+            {
+                // If obj is not a List<SPCList>, list is null and list.Count throws. The second
+                // sheet is then never created, and the catch shows the message.
+                var list = obj as List<SPCList>;
+
+                List<ColumnOptions> columnOptions = new List<ColumnOptions>()
+                {
+                    new ColumnOptions { Cell="A", Width=10,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "구간" },
+                    new ColumnOptions { Cell="B", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "구간 시작" },
+                    new ColumnOptions { Cell="C", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "중간 값" },
+                    new ColumnOptions { Cell="D", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "구간 끝" },
+                    new ColumnOptions { Cell="E", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "정규분포" },
+                    new ColumnOptions { Cell="F", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "구간 도수" },
+                    new ColumnOptions { Cell="G", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "구간 도수 백분율" },
+                };
+                // Resets the document so the first sheet is blank before ActiveWorksheet is taken.
+                _spreadsheetControl.CreateNewDocument();
+
+                Worksheet worksheet = this._spreadsheetControl.ActiveWorksheet;
+                RowCollection rowCollection = worksheet.Rows;
+                // The X Bar and R sheet names differ in their prefix. Sheet names must be unique
+                // within one workbook, and both use the same date.
+                worksheet.Name = string.Format("SPC-X Bar-CHART_{0}", DateTime.Now.ToString("yyyy-MM-dd"));
+                worksheet.FreezeRows(0);
+                // "A" and "G" joined with int 1 give "A1:G1".
+                string range = columnOptions[0].Cell + 1 + ":" + columnOptions[columnOptions.Count - 1].Cell + 1;
+                this._spreadsheetControl.Document.Range[range].FillColor = DevExpress.Utils.DXColor.Yellow;
+                for (int i = 0; i < columnOptions.Count; i++)
+                {
+                    rowCollection[0][i].SetValue(columnOptions[i].Text);
+                    rowCollection[0][i].ColumnWidthInCharacters = columnOptions[i].Width;
+                    rowCollection[0][i].Alignment.Horizontal = columnOptions[i].Alignment;
+                }
+
+                // Data rows begin at index 1 under the header. An empty list gives a header-only
+                // sheet.
+                for (int i = 0; i < list.Count; i++)
+                {
+                    rowCollection[i + 1][0].SetValue(list[i].No);
+                    rowCollection[i + 1][1].SetValue(list[i].GuganBegin);
+                    rowCollection[i + 1][2].SetValue(list[i].GuganCenter);
+                    rowCollection[i + 1][3].SetValue(list[i].GuganEnd);
+                    rowCollection[i + 1][4].SetValue(list[i].NormalDist);
+                    rowCollection[i + 1][5].SetValue(list[i].HistoCnt);
+                    rowCollection[i + 1][6].SetValue(list[i].HistoPer);
+                }
+
+                // 두번째 page
+                var list1 = obj1 as List<SPCList>;
+
+                // Appended after the first sheet. The first sheet stays active, so it is the one
+                // shown.
+                Worksheet worksheet1 = this._spreadsheetControl.Document.Worksheets.Add();
+                RowCollection rowCollection1 = worksheet1.Rows;
+                worksheet1.Name = string.Format("SPC-R-CHART_{0}", DateTime.Now.ToString("yyyy-MM-dd"));
+                worksheet1.FreezeRows(0);
+                // The same columnOptions is reused, so both sheets share headers, widths and the
+                // header range.
+                string range1 = columnOptions[0].Cell + 1 + ":" + columnOptions[columnOptions.Count - 1].Cell + 1;
+                // The fill is applied through worksheet1.Range, so it colors this sheet and not
+                // the active one.
+                worksheet1.Range[range1].FillColor = DevExpress.Utils.DXColor.Yellow;
+
+                for (int i = 0; i < columnOptions.Count; i++)
+                {
+                    rowCollection1[0][i].SetValue(columnOptions[i].Text);
+                    rowCollection1[0][i].ColumnWidthInCharacters = columnOptions[i].Width;
+                    rowCollection1[0][i].Alignment.Horizontal = columnOptions[i].Alignment;
+                }
+
+                // A null obj1 throws here, after the first sheet is already complete, leaving a
+                // filled first sheet and a blank second one.
+                for (int i = 0; i < list1.Count; i++)
+                {
+                    rowCollection1[i + 1][0].SetValue(list1[i].No);
+                    rowCollection1[i + 1][1].SetValue(list1[i].GuganBegin);
+                    rowCollection1[i + 1][2].SetValue(list1[i].GuganCenter);
+                    rowCollection1[i + 1][3].SetValue(list1[i].GuganEnd);
+                    rowCollection1[i + 1][4].SetValue(list1[i].NormalDist);
+                    rowCollection1[i + 1][5].SetValue(list1[i].HistoCnt);
+                    rowCollection1[i + 1][6].SetValue(list1[i].HistoPer);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show(string.Format("Excel 내보기에 실패하였습니다.\nException:{0}", ex.Message));
+            }
+        }
+    }
+}
