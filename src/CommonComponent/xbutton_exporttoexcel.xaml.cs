@@ -5,12 +5,8 @@ using System.Windows.Input;
 using System.Windows.Media;
 using DevExpress.Spreadsheet;
 
-using DevExpress.Xpf.Grid.Native;
-using DevExpress.Export;
 using DevExpress.Utils;
 using DevExpress.Xpf.Spreadsheet;
-using DevExpress.Data.Export;
-using DevExpress.Xpf.Grid.Export;
 using System.Windows.Shapes;
 using Path = System.Windows.Shapes.Path;
 

@@ -1,21 +1,16 @@
 using DALSARIO.Controller;
 using DALSARIO.LIB;
-using DALSARIO.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Linq.Expressions;
 using DevExpress.Spreadsheet;
 using DevExpress.Xpf.Spreadsheet;
-using DevExpress.XtraGrid.Columns;
 using DALSARIO.Entities;
-using DALSARIO.ViewModels.Context;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DALSARIO.Dashboard;
-using DevExpress.XtraGrid.Views.Layout;
 
 namespace DALSARIO.Menu
 {

@@ -1,6 +1,5 @@
 using DALSARIO.Controller;
 using DALSARIO.LIB;
-using DALSARIO.ViewModels;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,26 +8,14 @@ using System.Windows.Input;
 using System.Linq.Expressions;
 using DevExpress.Spreadsheet;
 using DevExpress.Xpf.Spreadsheet;
-using DevExpress.XtraGrid.Columns;
 using DALSARIO.Entities;
-using DALSARIO.ViewModels.Context;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DALSARIO.Dashboard;
-using DevExpress.XtraGrid.Views.Layout;
 using System.Windows.Threading;
 using System.Windows.Shell;
-using DALSARIO.XLogin;
-using DevExpress.Xpf.Printing;
-using DevExpress.XtraPrinting;
-using DevExpress.Xpf.Core.Native;
-using DevExpress.XtraRichEdit.Layout;
-using DevExpress.Xpf.Core.ConditionalFormatting;
-using DevExpress.Xpo.Helpers;
 using DALSARIO.Menu.SubMenu_Code;
-using DevExpress.Charts.Native;
 
 namespace DALSARIO.Menu
 {

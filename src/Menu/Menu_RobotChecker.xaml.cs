@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Core;
 using DALSARIO.Entities;
 using DALSARIO.LIB;
-using DALSARIO.ViewModels;
 using System;
 using System.ComponentModel;
 using System.Threading;

@@ -3,19 +3,8 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Spreadsheet;
-using DevExpress.Xpf.Printing;
-using DevExpress.Xpo;
-using DevExpress.Xpo.DB;
-using DevExpress.Data.Filtering;
 using DevExpress.Spreadsheet;
 using DALSARIO.Entities;
-using DALSARIO.ViewModels;
-using DALSARIO.Pages.History;
-using DALSARIO.Pages.Master;
-using DALSARIO.Pages.Popup;
-using DALSARIO.Pages.Setting;
-using DALSARIO.Common.User_Control;
-using DALSARIO.Pages;
 
 
 namespace DALSARIO.Menu

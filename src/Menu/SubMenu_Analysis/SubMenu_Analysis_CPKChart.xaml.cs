@@ -10,10 +10,8 @@ using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Charts;
 using DevExpress.Spreadsheet;
 using DALSARIO.Controller;
-using System.Data.OleDb;
 using System.Data;
 using DALSARIO.LIB;
-using DALSARIO.Dialog;
 
 namespace DALSARIO.Menu.SubMenu_Analysis
 {

@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Editors;
 using DALSARIO.Entities;
 using DALSARIO.LIB;
-using DALSARIO.Model;
 using DALSARIO.Report.Excel;
 using System;
 using System.Collections.Generic;

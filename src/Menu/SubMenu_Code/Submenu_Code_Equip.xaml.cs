@@ -7,7 +7,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid.TreeList;
 using System.Threading;
 using System.Collections.Generic;
-using DevExpress.Data.TreeList;
 using DALSARIO.Entities;
 using DALSARIO.LIB;
 

@@ -5,14 +5,11 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;
 using DALSARIO.CommonComponent;
 using System.ComponentModel;
-using DevExpress.Data.TreeList;
 using DALSARIO.Entities;
 using DALSARIO.LIB;
 using System.Collections.Generic;
 using System.Threading;
 using DALSARIO.Report.Excel;
-using DevExpress.Xpf.Printing;
-using DevExpress.XtraPrinting;
 using DevExpress.Xpf.Grid.TreeList;
 using System.Windows.Media.Media3D;
 

@@ -4,10 +4,7 @@ using DevExpress.Spreadsheet;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Spreadsheet;
 using DALSARIO.Entities;
-using DALSARIO.ViewModels;
-using DALSARIO.Pages.Popup;
 using System.Collections.Generic;
-using DevExpress.XtraPrinting;
 
 namespace DALSARIO.Report.Excel
 {

@@ -4,13 +4,8 @@ using System.Windows;
 using DevExpress.Spreadsheet;
 using DevExpress.Xpf.Spreadsheet;
 using DevExpress.Xpf.Core;
-using DevExpress.XtraCharts;
 using System.Collections.Generic;
-using System.Data.Entity;
 using DALSARIO.Entities;
-using DALSARIO.ViewModels;
-using DALSARIO.Pages.Popup;
-using DevExpress.XtraPrinting;
 using DALSARIO.Menu.SubMenu_Analysis;
 
 namespace DALSARIO.Report.Excel

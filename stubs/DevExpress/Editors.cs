@@ -1,0 +1,95 @@
+// A plain stand-in for DevExpress WPF (editors); written from this program's calls.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DevExpress.Xpf.Editors
+{
+    public class EditValueChangedEventArgs : RoutedEventArgs
+    {
+    }
+
+    public delegate void EditValueChangedEventHandler(object sender, EditValueChangedEventArgs e);
+
+    /// <summary>
+    /// A text box whose text is its edit value.
+    /// </summary>
+    public class TextEdit : TextBox
+    {
+        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(nameof(EditValue), typeof(object), typeof(TextEdit),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((TextEdit)d).Text = e.NewValue?.ToString() ?? string.Empty));
+
+        public event EditValueChangedEventHandler EditValueChanged;
+
+        public object EditValue
+        {
+            get { return GetValue(EditValueProperty); }
+            set { SetValue(EditValueProperty, value); }
+        }
+
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            base.OnTextChanged(e);
+            EditValue = Text;
+            EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
+        }
+    }
+
+    public class PasswordBoxEdit : TextEdit
+    {
+        public string Password
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+    }
+
+    /// <summary>
+    /// A text edit whose text is read as a date.
+    /// </summary>
+    public class DateEdit : TextEdit
+    {
+        public string Mask { get; set; }
+        public bool MaskUseAsDisplayFormat { get; set; }
+        public string DisplayFormatString { get; set; }
+
+        public DateTime DateTime
+        {
+            get { return DateTime.TryParse(Text, out var value) ? value : DateTime.MinValue; }
+        }
+    }
+
+    public class ComboBoxEdit : ComboBox
+    {
+        public event EditValueChangedEventHandler EditValueChanged;
+
+        public bool IsTextEditable
+        {
+            get { return IsEditable; }
+            set { IsEditable = value; }
+        }
+
+        public string DisplayMember
+        {
+            get { return DisplayMemberPath; }
+            set { DisplayMemberPath = value; }
+        }
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
+        }
+    }
+
+    public class CheckEdit : CheckBox
+    {
+        public event EditValueChangedEventHandler EditValueChanged;
+
+        protected override void OnToggle()
+        {
+            base.OnToggle();
+            EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
+        }
+    }
+}
