@@ -93,3 +93,21 @@ namespace DevExpress.Xpf.Editors
         }
     }
 }
+
+namespace DevExpress.Xpf.Editors.Settings
+{
+    public abstract class BaseEditSettings : FrameworkContentElement
+    {
+    }
+
+    /// <summary>
+    /// The combo box of a grid column's cells: the rows it offers, the member it shows and the
+    /// member it writes into the cell.
+    /// </summary>
+    public class ComboBoxEditSettings : BaseEditSettings
+    {
+        public object ItemsSource { get; set; }
+        public string DisplayMember { get; set; }
+        public string ValueMember { get; set; }
+    }
+}

@@ -2,8 +2,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid.TreeList;
 
 namespace DevExpress.Xpf.Grid
@@ -17,6 +19,7 @@ namespace DevExpress.Xpf.Grid
         public string FieldName { get; set; }
         public object Header { get; set; }
         public double Width { get; set; }
+        public BaseEditSettings EditSettings { get; set; }
     }
 
     public class GridSelectionChangedEventArgs : RoutedEventArgs
@@ -26,12 +29,12 @@ namespace DevExpress.Xpf.Grid
     public delegate void GridSelectionChangedEventHandler(object sender, GridSelectionChangedEventArgs e);
 
     /// <summary>
-    /// Holds the rows it is given; a tree list view gets one node for each of them.
+    /// Holds the rows it is given and selects the first; a tree list view gets one node for each.
     /// </summary>
     public class GridControl : Control
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(GridControl),
-            new PropertyMetadata(null, (d, e) => ((GridControl)d).FillNodes()));
+            new PropertyMetadata(null, (d, e) => ((GridControl)d).OnItemsSourceChanged()));
 
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(GridControl),
             new PropertyMetadata(null, (d, e) => ((GridControl)d).SelectionChanged?.Invoke(d, new GridSelectionChangedEventArgs())));
@@ -61,6 +64,12 @@ namespace DevExpress.Xpf.Grid
         {
             get { return _view; }
             set { _view = value; FillNodes(); }
+        }
+
+        private void OnItemsSourceChanged()
+        {
+            SelectedItem = (ItemsSource as IEnumerable)?.Cast<object>().FirstOrDefault();
+            FillNodes();
         }
 
         private void FillNodes()

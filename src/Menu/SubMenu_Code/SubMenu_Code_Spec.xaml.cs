@@ -122,7 +122,7 @@ namespace DALSARIO.Menu.SubMenu_Code
                         // with the other rows.
                         if (item.SPC_Name == null || item.SPC_Name == "")
                         {
-                            DXMessageBox.Show("공정명은 공백으로 들어갈수 없습니다.", "WARNING", MessageBoxButton.OK, MessageBoxImage.Error);
+                            DXMessageBox.Show("스펙명은 공백으로 들어갈수 없습니다.", "WARNING", MessageBoxButton.OK, MessageBoxImage.Error);
                         }
                         else
                         {

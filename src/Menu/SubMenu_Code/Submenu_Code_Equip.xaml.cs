@@ -195,6 +195,8 @@ namespace DALSARIO.Menu.SubMenu_Code
         {
             try
             {
+                bool flag = true;
+
                 for (int nItem = 0; nItem < _tv.Nodes.Count; nItem++)
                 {
                     if (_tv.Nodes[nItem].IsChecked == true)
@@ -203,9 +205,9 @@ namespace DALSARIO.Menu.SubMenu_Code
 
                         XPCEQUIP _item = _tv.Nodes[nItem].Content as XPCEQUIP;
                         
-                        // Only rows whose LIN_Idx is set are deleted; rows added but never saved
+                        // Only rows whose EQU_Idx is set are deleted; rows added but never saved
                         // have 0 and are skipped.
-                        if(_item.LIN_Idx != 0)
+                        if(_item.EQU_Idx != 0)
                         {
                             _item.LIN_Idx = (_tGrid.SelectedItem as XPCLINE).LIN_Idx;
                             _item.PRC_Idx = (_tGrid2.SelectedItem as XPCPROCESS).PRC_Idx;
@@ -214,6 +216,7 @@ namespace DALSARIO.Menu.SubMenu_Code
                             if (result == 0)
                             {
                                 DXMessageBox.Show("데이터 삭제에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                                flag = false;
                                 break;
                             }
                         }
@@ -222,7 +225,8 @@ namespace DALSARIO.Menu.SubMenu_Code
                         #endregion NodeSelectned
                     }
                 }
-                // Shown after the loop even when a failure broke it or no node was checked.
+                // Shown unless a failure broke the loop, also when no node was checked.
+                if (flag)
                 DXMessageBox.Show("정상적으로 삭제 되었습니다!", "삭제", MessageBoxButton.OK, MessageBoxImage.Information);
             }
             catch (Exception ex)
@@ -237,8 +241,28 @@ namespace DALSARIO.Menu.SubMenu_Code
 
         private void btnExcel_Click(object sender, EventArgs e)
         {
- 
+            try
+            {
+                if (_grid.ItemsSource == null)
+                {
+                    DXMessageBox.Show("내보내기 할 데이터가 존재하지 않습니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
 
+                List<XPCEQUIP> _rtn = (_grid.ItemsSource as List<XPCEQUIP>);
+
+                if (_rtn.Count == 0)
+                {
+                    DXMessageBox.Show("데이터가 존재하지 않습니다.\n데이터를 생성한 후에 다시 시도하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
+
+                new DXWindow() { Width = 1024, Height = 768, Title = "설비 정보 - 엑셀 내보내기", Content = new Report.Excel.ExportToExcel_Equip(_rtn), WindowStartupLocation = WindowStartupLocation.CenterScreen }.Show();
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show($"Exception : {ex.Message}");
+            }
         }
 
         private void btnSearch_Click(object sender, EventArgs e)

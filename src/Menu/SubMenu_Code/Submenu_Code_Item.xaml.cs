@@ -200,6 +200,8 @@ namespace DALSARIO.Menu.SubMenu_Code
         {
             try
             {
+                bool flag = true;
+
                 for (int nItem = 0; nItem < _tv.Nodes.Count; nItem++)
                 {
                     if (_tv.Nodes[nItem].IsChecked == true)
@@ -217,13 +219,15 @@ namespace DALSARIO.Menu.SubMenu_Code
                             if (result == 0)
                             {
                                 DXMessageBox.Show("데이터 삭제에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                                flag = false;
                                 break;
                             }
                             #endregion NodeSelectned
                         }
                     }
                 }
-                // Shown after the loop even when a failure broke it or no node was checked.
+                // Shown unless a failure broke the loop, also when no node was checked.
+                if (flag)
                 DXMessageBox.Show("정상적으로 삭제 되었습니다!", "삭제", MessageBoxButton.OK, MessageBoxImage.Information);
                 
             }

@@ -40,7 +40,6 @@ namespace DALSARIO.Report.Excel
                 var columns = new List<ColumnOptions>
                 {
                     new ColumnOptions { Cell = "A", Width = 10, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "번호" },
-                    new ColumnOptions { Cell = "B", Width = 25, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "모델명" },
                     new ColumnOptions { Cell = "C", Width = 10, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "품번" },
                     new ColumnOptions { Cell = "D", Width = 30, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "작업구분띠" },
                     new ColumnOptions { Cell = "E", Width = 30, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "관리항목명" },
@@ -50,7 +49,7 @@ namespace DALSARIO.Report.Excel
                     new ColumnOptions { Cell = "I", Width = 30, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "관리한계-하한(LCL)" },
                     new ColumnOptions { Cell = "J", Width = 30, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "규격한계-상한(USL)" },
                     new ColumnOptions { Cell = "K", Width = 30, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "규격한계-하한(LSL)" },
-                    new ColumnOptions { Cell = "L", Width = 30, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "메모" }
+                    new ColumnOptions { Cell = "K", Width = 30, Alignment = SpreadsheetHorizontalAlignment.Center, Text = "메모" }
                 };
 
                 _spreadsheetControl.CreateNewDocument();
@@ -64,7 +63,7 @@ namespace DALSARIO.Report.Excel
 
                 // Range 설정
                 string selThisRange = $"{columns[0].Cell}1:{columns[columns.Count - 1].Cell}1";
-                // Twelve columns give the range "A1:L1", so the yellow fill spans every header.
+                // Eleven columns give the range "A1:K1", so the yellow fill spans every header.
                 _spreadsheetControl.Document.Range[selThisRange].FillColor = DXColor.Yellow;
 
                 // 머릿글 쓰기
