@@ -13,11 +13,10 @@ namespace DALSARIO.LIB
         /// </summary>
         public ExcelReport(DevExpress.Spreadsheet.Worksheet workbook)
         {
-            // The workbook argument is only reassigned here, so the caller's reference never
-            // points at this control's sheet.
+            // The given sheet is copied into this control's active sheet, which is shown.
             InitializeComponent();
 
-            workbook = _spreadsheetControl.ActiveWorksheet;
+            _spreadsheetControl.ActiveWorksheet.CopyFrom(workbook);
         }
     }
 }

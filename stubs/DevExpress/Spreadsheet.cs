@@ -119,6 +119,18 @@ namespace DevExpress.Spreadsheet
             FrozenRows = rowOffset + 1;
         }
 
+        /// <summary>
+        /// Takes over the name, frozen rows and cells of another sheet.
+        /// </summary>
+        public void CopyFrom(Worksheet source)
+        {
+            Name = source.Name;
+            FrozenRows = source.FrozenRows;
+            _cells.Clear();
+            foreach (var cell in source._cells)
+                _cells[cell.Key] = cell.Value;
+        }
+
         internal Cell GetCell(int row, int column)
         {
             if (!_cells.TryGetValue((row, column), out var cell))

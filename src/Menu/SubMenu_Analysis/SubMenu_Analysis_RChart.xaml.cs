@@ -33,6 +33,10 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                 // Selecting the first line raises EditValueChanged, which loads the process list,
                 // and that in turn loads the equipment list.
                 cbLine.SelectedIndex = 0;
+
+                // Selecting the first model loads the items, and through them the specs.
+                cbModel.ItemsSource = XProc.GetProc<XPCMODEL>(eSP.XPCMODEL_GET, new XPCMODEL());
+                cbModel.SelectedIndex = 0;
             }
             catch (Exception ex)
             {

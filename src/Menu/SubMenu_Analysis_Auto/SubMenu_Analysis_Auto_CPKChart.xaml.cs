@@ -157,7 +157,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                 // above it would be drawn past the top of the range.
                 RangeValue.MaxValue = cpk.HistoPer.Max();
 
-                List<SPCList> tableValue = new List<SPCList>();
+                List<SubMenu_Analysis.SPCList> tableValue = new List<SubMenu_Analysis.SPCList>();
 
                 // The loop reads indexes 0 to 24 of HistoPer, NormalDist, HistoCnt and the Gugan
                 // arrays, so each must hold at least 25 entries or the catch below reports an
@@ -180,7 +180,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     _seriesBar.Points.Add(Item1);
                     _seriesLine.Points.Add(Item2);
 
-                    tableValue.Add(new SPCList
+                    tableValue.Add(new SubMenu_Analysis.SPCList
                     {
                         No = (i - 12).ToString(),
                         GuganBegin = cpk.GuganBegin[i],
@@ -212,7 +212,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
 
                 // The cast yields null if the source is not a List<SPCList>; then the Count check
                 // throws and the generic exception message appears.
-                List<SPCList> data = this._grid.ItemsSource as List<SPCList>;
+                List<SubMenu_Analysis.SPCList> data = this._grid.ItemsSource as List<SubMenu_Analysis.SPCList>;
                 if (data.Count == 0)
                 {
                     DXMessageBox.Show("데이터가 존재하지 않습니다.\n데이터를 생성한 후에 다시 시도하세요.", "알림", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);

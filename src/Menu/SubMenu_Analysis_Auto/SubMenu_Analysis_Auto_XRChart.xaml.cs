@@ -152,10 +152,10 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     RangeValueR.MinValue = (double)LSLValueR.Value - ((double)LSLValueR.Value) * 0.001;
                     RangeValueR.MaxValue = (double)USLValueR.Value + ((double)USLValueR.Value) * 0.001;
 
-                    List<XRList> ret_src = new List<XRList>();
+                    List<SubMenu_Analysis.XRList> ret_src = new List<SubMenu_Analysis.XRList>();
                     for (int i = 0; i < ret.Count; i++)
                     {
-                        ret_src.Add(new XRList() { Argument = ret[i].DAT_CreateDT?.ToString("yyyy-MM-dd"), Value = ret[i].DATV1 });
+                        ret_src.Add(new SubMenu_Analysis.XRList() { Argument = ret[i].DAT_CreateDT?.ToString("yyyy-MM-dd"), Value = ret[i].DATV1 });
                     }
 
                     // Days are formatted as fixed-width "yyyy-MM-dd" strings, so ordinal string
@@ -163,8 +163,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     // Argument, sort first and form their own group.
                     ret_src = ret_src.OrderBy(m => m.Argument).ToList();
 
-                    List<XRList> ret_new = new List<XRList>();
-                    List<XRList> ret_new_R = new List<XRList>();
+                    List<SubMenu_Analysis.XRList> ret_new = new List<SubMenu_Analysis.XRList>();
+                    List<SubMenu_Analysis.XRList> ret_new_R = new List<SubMenu_Analysis.XRList>();
                     List<double> param = new List<double>();
                     // Rows are grouped by consecutive runs of equal day strings, which works only
                     // because the list is sorted. Each run becomes one X row (mean) and one R row
@@ -182,8 +182,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                             // out before the current value starts a new run.
                             if (ret_src[i - 1].Argument != ret_src[i].Argument)
                             {
-                                ret_new.Add(new XRList() { No = (ret_new.Count + 1).ToString(), Argument = ret_src[i - 1].Argument, Value = param.Average(), Count = param.Count });
-                                ret_new_R.Add(new XRList() { No = (ret_new_R.Count + 1).ToString(), Argument = ret_src[i - 1].Argument, Value = param.Max() - param.Min(), Count = param.Count });
+                                ret_new.Add(new SubMenu_Analysis.XRList() { No = (ret_new.Count + 1).ToString(), Argument = ret_src[i - 1].Argument, Value = param.Average(), Count = param.Count });
+                                ret_new_R.Add(new SubMenu_Analysis.XRList() { No = (ret_new_R.Count + 1).ToString(), Argument = ret_src[i - 1].Argument, Value = param.Max() - param.Min(), Count = param.Count });
                                 param.Clear();
                             }
 
@@ -195,8 +195,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                         // gives a range of 0 and a count of 1.
                         if (i == ret_src.Count - 1)
                         {
-                            ret_new.Add(new XRList() { No = (ret_new.Count + 1).ToString(), Argument = ret_src[i].Argument, Value = param.Average(), Count = param.Count });
-                            ret_new_R.Add(new XRList() { No = (ret_new_R.Count + 1).ToString(), Argument = ret_src[i].Argument, Value = param.Max() - param.Min(), Count = param.Count });
+                            ret_new.Add(new SubMenu_Analysis.XRList() { No = (ret_new.Count + 1).ToString(), Argument = ret_src[i].Argument, Value = param.Average(), Count = param.Count });
+                            ret_new_R.Add(new SubMenu_Analysis.XRList() { No = (ret_new_R.Count + 1).ToString(), Argument = ret_src[i].Argument, Value = param.Max() - param.Min(), Count = param.Count });
                             param.Clear();
                         }
                     }
@@ -215,7 +215,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
         /// Plots the daily means and binds the same list to the X grid. Export reads this list back
         /// from ItemsSource.
         /// </summary>
-        private void DrawChartX(List<XRList> ret)
+        private void DrawChartX(List<SubMenu_Analysis.XRList> ret)
         {
             try
             {
@@ -241,7 +241,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
         /// Plots the daily ranges and binds the list to the R grid. The ItemsSource is set last, so
         /// a failure while plotting leaves the grid null.
         /// </summary>
-        private void DrawChartR(List<XRList> ret)
+        private void DrawChartR(List<SubMenu_Analysis.XRList> ret)
         {
             try
             {
@@ -285,8 +285,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     return;
                 }
 
-                List<XRList> dt_x = _gridX.ItemsSource as List<XRList>;
-                List<XRList> dt_r = _gridR.ItemsSource as List<XRList>;
+                List<SubMenu_Analysis.XRList> dt_x = _gridX.ItemsSource as List<SubMenu_Analysis.XRList>;
+                List<SubMenu_Analysis.XRList> dt_r = _gridR.ItemsSource as List<SubMenu_Analysis.XRList>;
 
                 if (dt_x.Count == 0 || dt_r.Count == 0)
                 {

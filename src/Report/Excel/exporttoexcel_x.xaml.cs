@@ -66,7 +66,7 @@ namespace DALSARIO.Report.Excel
                     rowCollection[0][i].Alignment.Horizontal = columnOptions[i].Alignment;
                 }
 
-                // Each item goes on row i + 1, because row 0 holds the header. Columns 0–6 receive
+                // Each item goes on row i + 1, because row 0 holds the header. Columns 0–7 receive
                 // values in the header order.
                 for (int i = 0; i < list.Count; i++)
                 {
@@ -79,6 +79,7 @@ namespace DALSARIO.Report.Excel
                     rowCollection[i + 1][4].SetValue(list[i].SPC_UCL);
                     rowCollection[i + 1][5].SetValue(list[i].SPC_LSL);
                     rowCollection[i + 1][6].SetValue(list[i].SPC_USL);
+                    rowCollection[i + 1][7].SetValue(list[i].DATV1);
 
                     rowCollection[i + 1][0].Alignment.Horizontal = SpreadsheetHorizontalAlignment.Right;
                     rowCollection[i + 1][1].Alignment.Horizontal = SpreadsheetHorizontalAlignment.Center;

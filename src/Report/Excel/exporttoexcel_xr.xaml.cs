@@ -23,26 +23,23 @@ namespace DALSARIO.Report.Excel
             InitializeComponent();
         }
         /// <summary>
-        /// obj fills the first sheet and obj1 the second, each a List&lt;SPCList&gt;.
+        /// obj fills the first sheet (X Bar) and obj1 the second (R), each a List&lt;XRList&gt;.
         /// </summary>
         public ExportToExcel_XR(Object obj, Object obj1)
         {
             InitializeComponent();
             try
             {
-                // If obj is not a List<SPCList>, list is null and list.Count throws. The second
+                // If obj is not a List<XRList>, list is null and list.Count throws. The second
                 // sheet is then never created, and the catch shows the message.
-                var list = obj as List<SPCList>;
+                var list = obj as List<XRList>;
 
                 List<ColumnOptions> columnOptions = new List<ColumnOptions>()
                 {
-                    new ColumnOptions { Cell="A", Width=10,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "구간" },
-                    new ColumnOptions { Cell="B", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "구간 시작" },
-                    new ColumnOptions { Cell="C", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "중간 값" },
-                    new ColumnOptions { Cell="D", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "구간 끝" },
-                    new ColumnOptions { Cell="E", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "정규분포" },
-                    new ColumnOptions { Cell="F", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "구간 도수" },
-                    new ColumnOptions { Cell="G", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "구간 도수 백분율" },
+                    new ColumnOptions { Cell="A", Width=10,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "No" },
+                    new ColumnOptions { Cell="B", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "일자" },
+                    new ColumnOptions { Cell="C", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "값" },
+                    new ColumnOptions { Cell="D", Width=18,Alignment=SpreadsheetHorizontalAlignment.Center, Text = "개수" },
                 };
                 // Resets the document so the first sheet is blank before ActiveWorksheet is taken.
                 _spreadsheetControl.CreateNewDocument();
@@ -53,7 +50,7 @@ namespace DALSARIO.Report.Excel
                 // within one workbook, and both use the same date.
                 worksheet.Name = string.Format("SPC-X Bar-CHART_{0}", DateTime.Now.ToString("yyyy-MM-dd"));
                 worksheet.FreezeRows(0);
-                // "A" and "G" joined with int 1 give "A1:G1".
+                // "A" and "D" joined with int 1 give "A1:D1".
                 string range = columnOptions[0].Cell + 1 + ":" + columnOptions[columnOptions.Count - 1].Cell + 1;
                 this._spreadsheetControl.Document.Range[range].FillColor = DevExpress.Utils.DXColor.Yellow;
                 for (int i = 0; i < columnOptions.Count; i++)
@@ -68,16 +65,13 @@ namespace DALSARIO.Report.Excel
                 for (int i = 0; i < list.Count; i++)
                 {
                     rowCollection[i + 1][0].SetValue(list[i].No);
-                    rowCollection[i + 1][1].SetValue(list[i].GuganBegin);
-                    rowCollection[i + 1][2].SetValue(list[i].GuganCenter);
-                    rowCollection[i + 1][3].SetValue(list[i].GuganEnd);
-                    rowCollection[i + 1][4].SetValue(list[i].NormalDist);
-                    rowCollection[i + 1][5].SetValue(list[i].HistoCnt);
-                    rowCollection[i + 1][6].SetValue(list[i].HistoPer);
+                    rowCollection[i + 1][1].SetValue(list[i].Argument);
+                    rowCollection[i + 1][2].SetValue(list[i].Value);
+                    rowCollection[i + 1][3].SetValue(list[i].Count);
                 }
 
                 // 두번째 page
-                var list1 = obj1 as List<SPCList>;
+                var list1 = obj1 as List<XRList>;
 
                 // Appended after the first sheet. The first sheet stays active, so it is the one
                 // shown.
@@ -104,12 +98,9 @@ namespace DALSARIO.Report.Excel
                 for (int i = 0; i < list1.Count; i++)
                 {
                     rowCollection1[i + 1][0].SetValue(list1[i].No);
-                    rowCollection1[i + 1][1].SetValue(list1[i].GuganBegin);
-                    rowCollection1[i + 1][2].SetValue(list1[i].GuganCenter);
-                    rowCollection1[i + 1][3].SetValue(list1[i].GuganEnd);
-                    rowCollection1[i + 1][4].SetValue(list1[i].NormalDist);
-                    rowCollection1[i + 1][5].SetValue(list1[i].HistoCnt);
-                    rowCollection1[i + 1][6].SetValue(list1[i].HistoPer);
+                    rowCollection1[i + 1][1].SetValue(list1[i].Argument);
+                    rowCollection1[i + 1][2].SetValue(list1[i].Value);
+                    rowCollection1[i + 1][3].SetValue(list1[i].Count);
                 }
 
             }
