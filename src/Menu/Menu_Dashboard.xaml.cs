@@ -25,8 +25,8 @@ namespace DALSARIO.Menu
 
             this.btnDashboard.MouseLeftButtonUp += (s, e) =>
             {
-                // A new dashboard screen instance is created on each click.
-                XNavControl.ContentClick((s as Label).Content.ToString(), new SubMenu_DORVEZA_DashBoard());
+                // A new dashboard window is created and shown on each click.
+                new SubMenu_DORVEZA_DashBoard().Show();
             };
         }
 

@@ -138,7 +138,7 @@ namespace DALSARIO.Menu.SubMenu_RobotChecker
                 else
                 {
                     DXMessageBox.Show("선택한 Port는 이미 열려있습니다.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
-                    SetButton(false);
+                    SetButton(true);
                 }
 
             }
@@ -159,7 +159,7 @@ namespace DALSARIO.Menu.SubMenu_RobotChecker
                 }
                 else
                 {
-                    DXMessageBox.Show("해당 Port는 이미 열려있습니다.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                    DXMessageBox.Show("해당 Port는 이미 닫혀있습니다.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
                     SetButton(false);
                 }
             }

@@ -2,6 +2,7 @@ using DevExpress.Xpf.Core;
 using DALSARIO.Controller;
 using DALSARIO.LIB;
 using System;
+using System.Data.SqlClient;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -102,7 +103,7 @@ namespace DALSARIO.Menu.SubMenu_Setting
         {
             // One builder is reused for every key, so each GetEnv call must replace its contents
             // rather than append to them.
-            StringBuilder builder = new StringBuilder(100);
+            StringBuilder builder = new StringBuilder(255);
 
             //IP
             Env.GetEnv("DB", "IP", builder);
@@ -138,10 +139,31 @@ namespace DALSARIO.Menu.SubMenu_Setting
                 Env.SetEnv("DB", "ID", _ID);
                 Env.SetEnv("DB", "PWD", _PWD);
                 Env.SetEnv("DB", "Name", _Name);
+                DBMsSql.setConString(_PWD, _ID, _Name, _IP, _PORT);
 
                 DXMessageBox.Show(DialogMessage.SaveMsg, DialogCaption.SaveCaption, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             catch { }
+        }
+
+        /// <summary>
+        /// Applies the values on screen to the connection and opens it once.
+        /// </summary>
+        private void btnConnectionTest_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                DBMsSql.setConString(_PWD, _ID, _Name, _IP, _PORT);
+                using (var con = new SqlConnection(DBMsSql._mConString))
+                {
+                    con.Open();
+                }
+                DXMessageBox.Show("데이터베이스에 정상적으로 연결되었습니다.", "연결 테스트", MessageBoxButton.OK, MessageBoxImage.Information);
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터베이스에 연결하지 못했습니다.\nERROR MSG: " + ex.Message, "연결 테스트", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private void btnReset_Click(object sender, EventArgs e)

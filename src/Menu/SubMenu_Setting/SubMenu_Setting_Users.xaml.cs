@@ -166,7 +166,28 @@ namespace DALSARIO.Menu.SubMenu_Setting
 
         private void btnExcel_Click(object sender, EventArgs e)
         {
+            try
+            {
+                if (_grid.ItemsSource == null)
+                {
+                    DXMessageBox.Show("내보내기 할 데이터가 존재하지 않습니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
 
+                List<XPCUSER> _rtn = (_grid.ItemsSource as List<XPCUSER>);
+
+                if (_rtn.Count == 0)
+                {
+                    DXMessageBox.Show("데이터가 존재하지 않습니다.\n데이터를 생성한 후에 다시 시도하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
+
+                new DXWindow() { Width = 1024, Height = 768, Title = "사용자 정보 - 엑셀 내보내기", Content = new Report.Excel.ExportToExcel_User(_rtn), WindowStartupLocation = WindowStartupLocation.CenterScreen }.Show();
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show($"Exception : {ex.Message}");
+            }
         }
 
         private void btnSearch_Click(object sender, EventArgs e)
