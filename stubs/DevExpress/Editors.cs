@@ -59,9 +59,22 @@ namespace DevExpress.Xpf.Editors
         }
     }
 
+    /// <summary>
+    /// A combo box whose text can be typed unless IsTextEditable is off. Its Items stand apart
+    /// from its ItemsSource: clearing them also drops the source, which callers then set anew.
+    /// </summary>
     public class ComboBoxEdit : ComboBox
     {
+        public ComboBoxEdit()
+        {
+            IsEditable = true;
+        }
+
         public event EditValueChangedEventHandler EditValueChanged;
+
+        public new ComboBoxEditItems Items => new ComboBoxEditItems(this);
+
+        internal ItemCollection BaseItems => base.Items;
 
         public bool IsTextEditable
         {
@@ -79,6 +92,29 @@ namespace DevExpress.Xpf.Editors
         {
             base.OnSelectionChanged(e);
             EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
+        }
+    }
+
+    public class ComboBoxEditItems
+    {
+        private readonly ComboBoxEdit _owner;
+
+        internal ComboBoxEditItems(ComboBoxEdit owner)
+        {
+            _owner = owner;
+        }
+
+        public int Count => _owner.BaseItems.Count;
+
+        public void Add(object item)
+        {
+            _owner.BaseItems.Add(item);
+        }
+
+        public void Clear()
+        {
+            _owner.ItemsSource = null;
+            _owner.BaseItems.Clear();
         }
     }
 

@@ -64,6 +64,7 @@ namespace DALSARIO.Tests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             DBMsSql.setConString("pw", "spc_user", "SPC_DB", "127.0.0.1", port.ToString());
+            Assert.Contains($"Initial Catalog=SPC_DB;Data Source=127.0.0.1,{port}", DBMsSql._mConString);
 
             string error = "";
             int? total = 0;
