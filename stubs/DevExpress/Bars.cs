@@ -7,7 +7,7 @@ using System.Windows.Markup;
 
 namespace DevExpress.Xpf.Bars
 {
-    public enum GlyphSize { Default, Small, Large }
+    public enum GlyphSize { Small }
 
     public class BarManager : Decorator
     {

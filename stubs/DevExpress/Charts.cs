@@ -27,7 +27,6 @@ namespace DevExpress.Xpf.Charts
     {
         public static readonly DependencyProperty SeriesAxisYProperty = DependencyProperty.RegisterAttached("SeriesAxisY", typeof(AxisY2D), typeof(XYDiagram2D));
 
-        public static AxisY2D GetSeriesAxisY(Series series) { return (AxisY2D)series.GetValue(SeriesAxisYProperty); }
         public static void SetSeriesAxisY(Series series, AxisY2D axis) { series.SetValue(SeriesAxisYProperty, axis); }
 
         public ObservableCollection<Series> Series { get; } = new ObservableCollection<Series>();

@@ -40,7 +40,6 @@ namespace DevExpress.Xpf.Editors
         public string Password
         {
             get { return Text; }
-            set { Text = value; }
         }
     }
 

@@ -10,9 +10,9 @@ using DevExpress.Xpf.Grid.TreeList;
 
 namespace DevExpress.Xpf.Grid
 {
-    public enum AutoGenerateColumnsMode { None, AddNew }
+    public enum AutoGenerateColumnsMode { AddNew }
 
-    public enum MultiSelectMode { None, Row }
+    public enum MultiSelectMode { Row }
 
     public class GridColumn
     {

@@ -11,7 +11,7 @@ using DevExpress.Xpf.Ribbon;
 
 namespace DevExpress.Spreadsheet
 {
-    public enum SpreadsheetHorizontalAlignment { General, Left, Center, Right }
+    public enum SpreadsheetHorizontalAlignment { Center, Right }
 
     public class Alignment
     {
@@ -20,10 +20,10 @@ namespace DevExpress.Spreadsheet
 
     public class Cell
     {
-        public object Value { get; private set; }
+        internal object Value { get; private set; }
         public double ColumnWidthInCharacters { get; set; }
         public Alignment Alignment { get; } = new Alignment();
-        public Color FillColor { get; set; }
+        internal Color FillColor { get; set; }
 
         public void SetValue(object value)
         {
@@ -81,7 +81,6 @@ namespace DevExpress.Spreadsheet
 
         public Color FillColor
         {
-            get { return _cells[0].FillColor; }
             set { foreach (var cell in _cells) cell.FillColor = value; }
         }
     }
@@ -102,7 +101,7 @@ namespace DevExpress.Spreadsheet
     {
         private readonly Dictionary<(int, int), Cell> _cells = new Dictionary<(int, int), Cell>();
 
-        public Worksheet(string name)
+        internal Worksheet(string name)
         {
             Name = name;
             Rows = new RowCollection(this);
@@ -112,7 +111,7 @@ namespace DevExpress.Spreadsheet
         public string Name { get; set; }
         public RowCollection Rows { get; }
         public RangeProvider Range { get; }
-        public int FrozenRows { get; private set; }
+        internal int FrozenRows { get; private set; }
 
         public void FreezeRows(int rowOffset)
         {
@@ -154,7 +153,7 @@ namespace DevExpress.Spreadsheet
     /// </summary>
     public class Workbook
     {
-        public Workbook()
+        internal Workbook()
         {
             Worksheets.Add();
         }
