@@ -21,7 +21,7 @@ namespace DALSARIO.Tests
         }
 
         [Fact]
-        public void Script_DeclaresEveryProcedureWithItsEntitysParametersAndTheOutputs()
+        public void Script_DeclaresEveryProcedureWithItsEntitysParametersAndTheOutputs_AndGetsReturnItsColumns()
         {
             var parser = new TSql160Parser(true);
             IList<ParseError> errors;
@@ -31,17 +31,28 @@ namespace DALSARIO.Tests
             Assert.Empty(errors);
 
             var procedures = ((TSqlScript)script).Batches.SelectMany(b => b.Statements).OfType<CreateProcedureStatement>()
-                .ToDictionary(p => p.ProcedureReference.Name.BaseIdentifier.Value, p => p.Parameters);
+                .ToDictionary(p => p.ProcedureReference.Name.BaseIdentifier.Value);
 
             foreach (eSP procedure in Enum.GetValues(typeof(eSP)))
             {
                 Assert.True(procedures.ContainsKey(procedure.ToString()), $"{procedure} is missing");
-                var parameters = procedures[procedure.ToString()].ToDictionary(p => p.VariableName.Value.TrimStart('@'), p => p.Modifier);
+                var parameters = procedures[procedure.ToString()].Parameters.ToDictionary(p => p.VariableName.Value.TrimStart('@'), p => p.Modifier);
 
                 Assert.Equal(ParameterModifier.Output, parameters.GetValueOrDefault("TotalQuery"));
                 Assert.Equal(ParameterModifier.Output, parameters.GetValueOrDefault("sVal"));
                 foreach (var property in EntityOf(procedure).GetProperties())
                     Assert.True(parameters.ContainsKey(property.Name), $"{procedure} lacks @{property.Name}");
+
+                // DBMsSql.mDT2List fills the entity from the first result set by column name.
+                if (!procedure.ToString().EndsWith("_GET")) continue;
+                var select = procedures[procedure.ToString()].StatementList.Statements
+                    .SelectMany(s => s is BeginEndBlockStatement block ? block.StatementList.Statements : new List<TSqlStatement> { s })
+                    .OfType<SelectStatement>().First();
+                foreach (var column in ((QuerySpecification)select.QueryExpression).SelectElements.Cast<SelectScalarExpression>())
+                {
+                    var name = column.ColumnName?.Value ?? ((ColumnReferenceExpression)column.Expression).MultiPartIdentifier.Identifiers.Last().Value;
+                    Assert.True(EntityOf(procedure).GetProperty(name) != null, $"{procedure} returns {name}, which {EntityOf(procedure).Name} lacks");
+                }
             }
         }
     }
