@@ -254,9 +254,8 @@ namespace DALSARIO.Controller
                 else
                     CPK_CP = (USL - LSL) / (6d * sig);
 
-                // A mean at or beyond the lower half-tolerance gives CPK 0. A negative K is not
-                // capped here, so CPK can go negative.
-                if (CPK_K >= 1)
+                // A mean at or beyond either limit gives CPK 0.
+                if (Math.Abs(CPK_K) >= 1)
                     CPK = 0d;
                 else
                     CPK = (1d - Math.Abs(CPK_K)) * CPK_CP;
@@ -414,7 +413,10 @@ namespace DALSARIO.Controller
             public double CalcPPM(double CP, double CPK, double K)
             {
                 if (CP == 0)
+                {
+                    mPartsUSL = mPartsLSL = 1000000;
                     return 1000000;
+                }
 
                 // eps is the relative loss from CP to CPK, which equals |K| under the two-sided
                 // formula; the sign follows K so the shift goes to the right side.

@@ -32,6 +32,15 @@ namespace DALSARIO.Tests
             Assert.Equal(15, cpk.HistoCnt[10]);
             Assert.Equal(15, cpk.HistoCnt[16]);
             Assert.Equal(50.0, cpk.HistoPer[16], 9);
+
+            // A mean past either limit gives CPK 0.
+            foreach (var (a, b) in new[] { (10.5, 11.0), (-0.5, -1.0) })
+            {
+                var past = new SPCCPK();
+                past.InsertData(Enumerable.Repeat(a, 15).Concat(Enumerable.Repeat(b, 15)).ToList());
+                past.CalcCPK(true, true, 10, 0);
+                Assert.Equal(0, past.CPK);
+            }
         }
 
         [Fact]
@@ -62,6 +71,13 @@ namespace DALSARIO.Tests
             Assert.Equal(5.5 / 4.5, lower.CPK, 9);
             Assert.Equal(lower.PartsLSL, lower.PartsAll);
             Assert.Equal(0, lower.PartsUSL);
+
+            // A mean past the one limit puts every part out, as on a two-sided spec.
+            var past = new SPCCPK();
+            past.InsertData(Enumerable.Repeat(10.5, 15).Concat(Enumerable.Repeat(11.0, 15)).ToList());
+            past.CalcCPK(true, false, 10, 0);
+            Assert.Equal(0, past.CPK);
+            Assert.Equal(1000000, past.PartsAll);
         }
 
         [Fact]

@@ -32,8 +32,8 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
         /// </summary>
         int isBackColor;
         /// <summary>
-        /// Tick counter for the indicator strip. It runs 0..12 and is reset to 0 by _timer_Tick
-        /// once it passes 12.
+        /// Tick counter for the indicator strip. It runs 0..11 and is reset to 0 by _timer_Tick
+        /// when it reaches 12.
         /// </summary>
         int nTimer;
 
@@ -152,10 +152,9 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
             if (_xpcworder != null)
                 DrawXChart();
 
-            // Resets when nTimer reaches 13 and flips the colour, so the next sweep repaints the
-            // cells in the other colour. With nTimer at 12, 12 % 12 = 0 paints _bd1 again before
-            // the reset.
-            if (nTimer > 12)
+            // Resets when nTimer reaches 12 and flips the colour, so the next sweep repaints the
+            // cells in the other colour.
+            if (nTimer >= 12)
             {
                 isBackColor = 1 - isBackColor;
                 nTimer = 0;

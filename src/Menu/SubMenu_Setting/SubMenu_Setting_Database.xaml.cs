@@ -139,7 +139,9 @@ namespace DALSARIO.Menu.SubMenu_Setting
                 Env.SetEnv("DB", "ID", _ID);
                 Env.SetEnv("DB", "PWD", _PWD);
                 Env.SetEnv("DB", "Name", _Name);
-                DBMsSql.setConString(_PWD, _ID, _Name, _IP, _PORT);
+                // As App does at start: empty IP boxes ("...") keep the connection in use.
+                if (_IP.Trim('.') != "")
+                    DBMsSql.setConString(_PWD, _ID, _Name, _IP, _PORT);
 
                 DXMessageBox.Show(DialogMessage.SaveMsg, DialogCaption.SaveCaption, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
@@ -147,14 +149,17 @@ namespace DALSARIO.Menu.SubMenu_Setting
         }
 
         /// <summary>
-        /// Applies the values on screen to the connection and opens it once.
+        /// Opens a connection with the values on screen once; the connection in use stays as it was.
         /// </summary>
         private void btnConnectionTest_Click(object sender, RoutedEventArgs e)
         {
             try
             {
+                string inUse = DBMsSql._mConString;
                 DBMsSql.setConString(_PWD, _ID, _Name, _IP, _PORT);
-                using (var con = new SqlConnection(DBMsSql._mConString))
+                string onScreen = DBMsSql._mConString;
+                DBMsSql._mConString = inUse;
+                using (var con = new SqlConnection(onScreen))
                 {
                     con.Open();
                 }

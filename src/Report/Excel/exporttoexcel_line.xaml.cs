@@ -36,7 +36,7 @@ namespace DALSARIO.Report.Excel
                     new ColumnOptions{Cell="A", Width=10,Alignment=SpreadsheetHorizontalAlignment.Center,Text = "번호" },
                     new ColumnOptions{Cell="B", Width=25,Alignment=SpreadsheetHorizontalAlignment.Center,Text = "라인명" },
                     new ColumnOptions{Cell="C", Width=25,Alignment=SpreadsheetHorizontalAlignment.Center,Text = "위치" },
-                    new ColumnOptions{Cell="E", Width=25,Alignment=SpreadsheetHorizontalAlignment.Center,Text = "메모" },
+                    new ColumnOptions{Cell="D", Width=25,Alignment=SpreadsheetHorizontalAlignment.Center,Text = "메모" },
                 };
                 // Must come before ActiveWorksheet, so the rows go into a fresh document.
                 _spreadsheetControl.CreateNewDocument();
@@ -47,13 +47,12 @@ namespace DALSARIO.Report.Excel
                 // Row 0 is frozen as the header.
                 worksheet.FreezeRows(0);
                 // The letters of the first and last options plus int 1 give the header range: "A"
-                // and "E" make "A1:E1".
+                // and "D" make "A1:D1".
                 string range = columnOptions[0].Cell + 1 + ":" + columnOptions[columnOptions.Count - 1].Cell + 1;
                 this._spreadsheetControl.Document.Range[range].FillColor = DevExpress.Utils.DXColor.Yellow;
                 for (int i = 0; i < columnOptions.Count; i++)
                 {
-                    // Headers are placed by index i, not by the Cell letter, so the fourth option
-                    // goes in column D.
+                    // Headers are placed by index i, not by the Cell letter.
                     rowCollection[0][i].SetValue(columnOptions[i].Text);
                     rowCollection[0][i].ColumnWidthInCharacters = columnOptions[i].Width;
                     rowCollection[0][i].Alignment.Horizontal = columnOptions[i].Alignment;

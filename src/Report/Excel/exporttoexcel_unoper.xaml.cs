@@ -35,7 +35,7 @@ namespace DALSARIO.Report.Excel
                 {
                     new ColumnOptions{Cell="A", Width=10,Alignment=SpreadsheetHorizontalAlignment.Center,Text = "번호" },
                     new ColumnOptions{Cell="B", Width=25,Alignment=SpreadsheetHorizontalAlignment.Center,Text = "비가동 명" },
-                    new ColumnOptions{Cell="E", Width=25,Alignment=SpreadsheetHorizontalAlignment.Center,Text = "메모" },
+                    new ColumnOptions{Cell="C", Width=25,Alignment=SpreadsheetHorizontalAlignment.Center,Text = "메모" },
                 };
                 // This must run before ActiveWorksheet is read, so the sheet being filled belongs
                 // to the fresh document.
@@ -47,13 +47,12 @@ namespace DALSARIO.Report.Excel
                 // FreezeRows(0) pins the header row while the data rows scroll.
                 worksheet.FreezeRows(0);
                 // String and int concatenate here, so the range runs from the first to the last
-                // option's Cell letter: "A" and "E" give "A1:E1".
+                // option's Cell letter: "A" and "C" give "A1:C1".
                 string range = columnOptions[0].Cell + 1 + ":" + columnOptions[columnOptions.Count - 1].Cell + 1;
                 this._spreadsheetControl.Document.Range[range].FillColor = DevExpress.Utils.DXColor.Yellow;
                 for (int i = 0; i < columnOptions.Count; i++)
                 {
-                    // Header cells are placed by list position i, not by the Cell letter, so the
-                    // third option lands in column C.
+                    // Header cells are placed by list position i, not by the Cell letter.
                     rowCollection[0][i].SetValue(columnOptions[i].Text);
                     // Setting the width on a header cell sizes the whole column.
                     rowCollection[0][i].ColumnWidthInCharacters = columnOptions[i].Width;
