@@ -20,10 +20,10 @@ namespace DALSARIO.Menu
         {
             this.InitializeComponent();
 
-            // All eight chart labels, manual and auto, share one highlight group, so only one of
+            // All nine chart labels, manual and auto, share one highlight group, so only one of
             // them is bold at a time.
             this._subMenuButtonList = new List<Label>() { this.btnXChart, this.btnXRChart, this.btnRChart, this.btnCPKChart,
-                                                          this.btnXChartAuto, this.btnXRChartAuto, this.btnRChartAuto, this.btnCPKChartAuto };
+                                                          this.btnXChartAuto, this.btnXRChartAuto, this.btnRChartAuto, this.btnCPKChartAuto, this.btnRalvorio };
 
             // Each click creates a new chart screen titled with the label's text.
             this.btnXChart.MouseLeftButtonUp += (s, e) =>
@@ -65,6 +65,11 @@ namespace DALSARIO.Menu
             this.btnCPKChartAuto.MouseLeftButtonUp += (s, e) =>
             {
                 XNavControl.ContentClick((s as Label).Content.ToString(), new SubMenu_Analysis_Auto_CPKChart());
+            };
+
+            this.btnRalvorio.MouseLeftButtonUp += (s, e) =>
+            {
+                XNavControl.ContentClick((s as Label).Content.ToString(), new SubMenu_Anaylsis_Auto_Ralvorio());
             };
         }
 

@@ -1,8 +1,10 @@
 using DevExpress.Xpf.Core;
 using DALSARIO.Entities;
 using DALSARIO.LIB;
+using DALSARIO.Menu.SubMenu_RobotChecker;
 using System;
 using System.ComponentModel;
+using System.IO.Ports;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,6 +17,10 @@ namespace DALSARIO.Menu
     public partial class Menu_RobotChecker : DXWindow
     {
         BackgroundWorker bw;
+        /// <summary>
+        /// The reader's port, set up and opened or closed by the SETTING screen.
+        /// </summary>
+        SerialPort _serialPort = new SerialPort();
         /// <summary>
         /// Loaded can fire again when the window is shown again; this flag keeps the combo lists
         /// and the worker from being rebuilt each time.
@@ -42,6 +48,17 @@ namespace DALSARIO.Menu
             btnStopWork.MouseLeftButtonUp += (s, e) =>
             {
                 SetWork(false);
+            };
+
+            btnSetting.MouseLeftButtonUp += (s, e) =>
+            {
+                new DXWindow
+                {
+                    Title = "Robot Checker Setting",
+                    SizeToContent = SizeToContent.WidthAndHeight,
+                    Content = new SubMenu_Robotchecker_Setting(_serialPort),
+                    WindowStartupLocation = WindowStartupLocation.CenterScreen
+                }.Show();
             };
         }
 

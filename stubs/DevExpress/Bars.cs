@@ -72,6 +72,14 @@ namespace DevExpress.Xpf.Ribbon
 
 namespace DevExpress.Xpf.Docking
 {
+    public class DockLayoutManager : Decorator
+    {
+    }
+
+    public class LayoutGroup : Decorator
+    {
+    }
+
     /// <summary>
     /// The tabs of the main window; each item is a DocumentPanel.
     /// </summary>
