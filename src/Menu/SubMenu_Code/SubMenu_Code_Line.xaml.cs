@@ -108,8 +108,9 @@ namespace DALSARIO.Menu.SubMenu_Code
             _grid.ItemsSource = null;
             _grid.ShowLoadingPanel = true;
 
-            // 해당 스레드를 실행시켜준다.
-            bw.RunWorkerAsync();
+            // 해당 스레드를 실행시켜준다. A load still pending queries after this call's changes, so
+            // it serves this call too.
+            if (!bw.IsBusy) bw.RunWorkerAsync();
         }
         #endregion
 

@@ -78,9 +78,8 @@ namespace DALSARIO.Menu.SubMenu_Code
             _grid.ItemsSource = null;
             _grid.ShowLoadingPanel = true;
 
-            // RunWorkerAsync throws if a load is still running, so calling GetData twice within
-            // the 300 ms pause raises an exception.
-            bw.RunWorkerAsync();
+            // A load still within its 300 ms pause queries afterwards, so it serves this call too.
+            if (!bw.IsBusy) bw.RunWorkerAsync();
         }
 
         private void btnAdd_Click(object sender, EventArgs e)
@@ -132,8 +131,9 @@ namespace DALSARIO.Menu.SubMenu_Code
                     DXMessageBox.Show("정상적으로 저장 되었습니다!", "저장", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                DXMessageBox.Show($"Exception : {ex.Message}");
             }
             finally { GetData(); }
         }
@@ -167,8 +167,9 @@ namespace DALSARIO.Menu.SubMenu_Code
                     DXMessageBox.Show("정상적으로 삭제 되었습니다!", "삭제", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                DXMessageBox.Show($"Exception : {ex.Message}");
             }
             finally { GetData(); }
         }

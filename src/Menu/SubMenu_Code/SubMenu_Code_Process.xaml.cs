@@ -104,8 +104,8 @@ namespace DALSARIO.Menu.SubMenu_Code
             _tGrid.ItemsSource = null;
             _tGrid.ShowLoadingPanel = true;
 
-            // 해당 스레드를 실행시켜준다.
-            bw.RunWorkerAsync();
+            // 해당 스레드를 실행시켜준다. A load still pending queries afterwards and serves this call.
+            if (!bw.IsBusy) bw.RunWorkerAsync();
 
         }
         #endregion

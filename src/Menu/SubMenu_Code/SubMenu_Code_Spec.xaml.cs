@@ -76,9 +76,8 @@ namespace DALSARIO.Menu.SubMenu_Code
             _grid.ItemsSource = null;
             _grid.ShowLoadingPanel = true;
 
-            // RunWorkerAsync throws if the previous load is still busy, e.g. Search pressed twice
-            // within 300 ms.
-            bw.RunWorkerAsync();
+            // A load still within its 300 ms pause queries afterwards, so it serves this call too.
+            if (!bw.IsBusy) bw.RunWorkerAsync();
         }
 
         private void btnAdd_Click(object sender, EventArgs e)
@@ -132,11 +131,6 @@ namespace DALSARIO.Menu.SubMenu_Code
                             var chlist = LIB.XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, item).Find(x => x.SPC_Name == item.SPC_Name);
                             if(chlist == null)
                             {
-                                // A new spec is saved with memo and item fields cleared, so values
-                                // typed into them for a new row are not stored.
-                                item.SPC_Memo = string.Empty;
-                                item.ITM_Name = string.Empty;
-                                item.ITM_Number = string.Empty;
                                 var resultCode = LIB.XProc.SetProc<XPCSPEC>(eSP.XPCSPEC_SET, item);
                                 // Only 1 counts as success and only 0 stops the loop; other codes
                                 // show nothing and continue.
@@ -209,14 +203,15 @@ namespace DALSARIO.Menu.SubMenu_Code
                             else if (resultCode == 0)
                             {
                                 DXMessageBox.Show("데이터 삭제에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                                if (isResult) GetData();
                                 isResult = false;
                                 break;
                             }
                         }
                     }
                 }
-                // The list is reloaded only when at least one delete succeeded; after a failure
-                // the grid keeps its rows and checks.
+                // The list is reloaded only when at least one delete succeeded (after a later
+                // failure too); when none did, the grid keeps its rows and checks.
                 if (isResult)
                 {
                     DXMessageBox.Show("정상적으로 삭제 되었습니다!", "삭제", MessageBoxButton.OK, MessageBoxImage.Information);

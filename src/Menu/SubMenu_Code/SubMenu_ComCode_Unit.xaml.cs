@@ -75,9 +75,8 @@ namespace DALSARIO.Menu.SubMenu_Code
             _grid.ItemsSource = null;
             _grid.ShowLoadingPanel = true;
 
-            // Throws InvalidOperationException if the worker is still busy, for example when
-            // Search is clicked twice within the 300 ms pause.
-            bw.RunWorkerAsync();
+            // A load still within its 300 ms pause queries afterwards, so it serves this call too.
+            if (!bw.IsBusy) bw.RunWorkerAsync();
         }
         #endregion
 
@@ -134,9 +133,9 @@ namespace DALSARIO.Menu.SubMenu_Code
                     DXMessageBox.Show("정상적으로 저장 되었습니다!", "저장", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-                return;
+                DXMessageBox.Show(string.Format("Exception : {0}", ex.Message));
             }
             finally
             {
@@ -175,9 +174,9 @@ namespace DALSARIO.Menu.SubMenu_Code
                     DXMessageBox.Show("정상적으로 삭제 되었습니다!", "삭제", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-                return;
+                DXMessageBox.Show(string.Format("Exception : {0}", ex.Message));
             }
             finally
             {
@@ -304,8 +303,8 @@ namespace DALSARIO.Menu.SubMenu_Code
             _grid.ItemsSource = null;
             _grid.ShowLoadingPanel = true;
 
-            // Throws if a previous load is still within its pause.
-            bw.RunWorkerAsync();
+            // A load still within its pause queries afterwards, so it serves this call too.
+            if (!bw.IsBusy) bw.RunWorkerAsync();
         }
         #endregion
 
@@ -363,9 +362,9 @@ namespace DALSARIO.Menu.SubMenu_Code
                     DXMessageBox.Show("정상적으로 저장 되었습니다!", "저장", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-                return;
+                DXMessageBox.Show(string.Format("Exception : {0}", ex.Message));
             }
             finally
             {
@@ -402,9 +401,9 @@ namespace DALSARIO.Menu.SubMenu_Code
                     DXMessageBox.Show("정상적으로 삭제 되었습니다!", "삭제", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-                return;
+                DXMessageBox.Show(string.Format("Exception : {0}", ex.Message));
             }
             finally
             {

@@ -18,8 +18,7 @@ namespace DALSARIO.Menu.SubMenu_Code
     public partial class SubMenu_Code_Equip : UserControl
     {
         /// <summary>
-        /// One worker per screen; GetData starts it, so a second start while it is still busy makes
-        /// RunWorkerAsync throw InvalidOperationException.
+        /// One worker per screen; GetData starts it unless a load is still pending.
         /// </summary>
         BackgroundWorker bw;
 
@@ -88,7 +87,7 @@ namespace DALSARIO.Menu.SubMenu_Code
         private void GetData()
         {
             _tGrid.ShowLoadingPanel = true;
-            bw.RunWorkerAsync();
+            if (!bw.IsBusy) bw.RunWorkerAsync();
         }
 
         private void btnAdd_Click(object sender, EventArgs e)

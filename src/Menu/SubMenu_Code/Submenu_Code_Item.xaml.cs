@@ -24,8 +24,7 @@ namespace DALSARIO.Menu.SubMenu_Code
     public partial class SubMenu_Code_Item : UserControl
     {
         /// <summary>
-        /// One worker per screen; GetData starts it, so a second start while it is still busy makes
-        /// RunWorkerAsync throw InvalidOperationException.
+        /// One worker per screen; GetData starts it unless a load is still pending.
         /// </summary>
         BackgroundWorker bw;
 
@@ -86,7 +85,7 @@ namespace DALSARIO.Menu.SubMenu_Code
             // refuse until the reload ends.
             _grid.ItemsSource = null;
             _grid.ShowLoadingPanel = true;
-            bw.RunWorkerAsync();
+            if (!bw.IsBusy) bw.RunWorkerAsync();
         }
 
         private void btnAdd_Click(object sender, EventArgs e)
