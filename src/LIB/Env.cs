@@ -66,9 +66,10 @@ namespace DALSARIO.LIB
         /// <param name="temp">쓰고 싶어요 값</param>
         public static void SetEnv(string section, string key, string temp)
         {
-            // A new INI file, section or key is created if absent; the return value is ignored, so
-            // write failures go unnoticed.
-            WritePrivateProfileString(section, key, temp, FilePath);
+            // A new INI file, section or key is created if absent; a failed write throws, so the
+            // caller can report it.
+            if ((int)WritePrivateProfileString(section, key, temp, FilePath) == 0)
+                throw new IOException($"{FilePath} [{section}] {key} 쓰기에 실패했습니다.");
         }
     }
 }

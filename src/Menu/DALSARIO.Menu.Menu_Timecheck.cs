@@ -216,11 +216,16 @@ namespace DALSARIO.Menu
 
                     this._grid.ItemsSource = null;
                     this._grid.ShowLoadingPanel = true;
-                    // RunWorkerAsync throws if the worker is still busy; the empty catch hides it.
-                    bw.RunWorkerAsync();
+                    // A load still within its pause queries afterwards, so it shows this value too.
+                    if (!bw.IsBusy) bw.RunWorkerAsync();
                 }
+                else
+                    DXMessageBox.Show("데이터 저장에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 저장에 실패했습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private void cbLine_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
@@ -286,17 +291,20 @@ namespace DALSARIO.Menu
 
                 List<XPCSPEC> _item = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, _rparm);
 
-                // Only the first returned row is used; an empty result throws and the empty catch
-                // leaves the old limits shown.
+                // Only the first returned row is used; an empty result throws and is shown as a
+                // failed query.
                 this.txtSPC_Standard.Text = _item[0].SPC_Standard.ToString();
                 this.txtSPC_LCL.Text = _item[0].SPC_LCL.ToString();
                 this.txtSPC_LSL.Text = _item[0].SPC_LSL.ToString();
                 this.txtSPC_UCL.Text = _item[0].SPC_UCL.ToString();
                 this.txtSPC_USL.Text = _item[0].SPC_USL.ToString();
 
-                this.bw.RunWorkerAsync();
+                if (!this.bw.IsBusy) this.bw.RunWorkerAsync();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
     }
 }

@@ -25,6 +25,7 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
             // The first tick comes after one second, so the date and time labels are blank until
             // then.
             _timer.Start();
+            Closed += (s, e) => _timer.Stop();
 
             // Each detail panel gets its own number, 1 or 2.
             _grid1.Children.Add(new SubMenu_DORVEZA_Detail(1));

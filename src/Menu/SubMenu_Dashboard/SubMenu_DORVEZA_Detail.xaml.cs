@@ -19,7 +19,7 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
     public partial class SubMenu_DORVEZA_Detail : UserControl
     {
         /// <summary>
-        /// Ticks every 15 seconds for the life of the control and is started in both constructors
+        /// Ticks every 15 seconds while the control is loaded and is started in both constructors
         /// even when no order is found. In that case only the indicator strip animates.
         /// </summary>
         private DispatcherTimer _timer = new DispatcherTimer();
@@ -67,6 +67,9 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
             // The same 15-second interval drives both the chart refresh and the indicator strip.
             _timer.Interval = new TimeSpan(0, 0, 15);
             _timer.Start();
+            // Stops with the dashboard window and starts again if the panel is shown again.
+            Loaded += (s, e) => _timer.Start();
+            Unloaded += (s, e) => _timer.Stop();
             xvalChart.Titles.Clear();
             var title2 = new DevExpress.Xpf.Charts.Title();
 
@@ -86,7 +89,13 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
             XPCWORDER _temp = new XPCWORDER();
             // Every order with the running status for this equipment is checked and the last match
             // wins. If none matches, _xpcworder stays null and nothing is drawn.
-            foreach (XPCWORDER _orders in XProc.GetProc<XPCWORDER>(eSP.XPCWORDER_GET, _temp))
+            List<XPCWORDER> _list = XProc.GetProc<XPCWORDER>(eSP.XPCWORDER_GET, _temp);
+            if (_list == null)
+            {
+                DXMessageBox.Show("데이터 조회에 실패했습니다. 데이터베이스와의 통신 상태가 원활하지 않습니다.", "알림", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            foreach (XPCWORDER _orders in _list)
             {
                 if (_orders.WOD_Status == "작업중" && _orders.EQU_Idx == _equIdx)
                     _xpcworder = _orders;
@@ -126,6 +135,9 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
             _timer.Tick += _timer_Tick;
             _timer.Interval = new TimeSpan(0, 0, 15);
             _timer.Start();
+            // Stops with the dashboard window and starts again if the panel is shown again.
+            Loaded += (s, e) => _timer.Start();
+            Unloaded += (s, e) => _timer.Stop();
             xvalChart.Titles.Clear();
             var title2 = new DevExpress.Xpf.Charts.Title();
 

@@ -113,8 +113,8 @@ namespace DALSARIO.Menu.SubMenu_RobotChecker
                 if (_serialPort.IsOpen == false)
                 {
                     _serialPort.PortName = cbComPort.Text;
-                    // Blank or non-numeric combo text throws here; the catch below swallows it
-                    // silently and the port stays closed.
+                    // Blank or non-numeric combo text throws here; the catch below shows it and the
+                    // port stays closed.
                     _serialPort.BaudRate = Convert.ToInt32(cbBaudRate.Text);
                     _serialPort.DataBits = Convert.ToInt32(cbDataBits.Text);
                     // Enum.Parse accepts names ignoring case, such as "one", and also numeric
@@ -142,9 +142,9 @@ namespace DALSARIO.Menu.SubMenu_RobotChecker
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-                return;
+                DXMessageBox.Show("COM Port를 열지 못했습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 

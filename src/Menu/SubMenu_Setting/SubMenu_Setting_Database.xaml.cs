@@ -128,7 +128,7 @@ namespace DALSARIO.Menu.SubMenu_Setting
 
         /// <summary>
         /// Writes all five keys in order; if one SetEnv throws, later keys keep their old values
-        /// and the success message is skipped.
+        /// and the failure is shown instead of the success message.
         /// </summary>
         private void btnSave_Click(object sender, EventArgs e)
         {
@@ -145,7 +145,10 @@ namespace DALSARIO.Menu.SubMenu_Setting
 
                 DXMessageBox.Show(DialogMessage.SaveMsg, DialogCaption.SaveCaption, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 저장에 실패했습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         /// <summary>

@@ -78,9 +78,8 @@ namespace DALSARIO.Menu.SubMenu_Setting
         {
             _grid.ItemsSource = null;
             _grid.ShowLoadingPanel = true;
-            // RunWorkerAsync throws if a load is still running, so a second quick Search or a Save
-            // during loading fails.
-            bw.RunWorkerAsync();
+            // A load still within its pause queries afterwards, so it serves this call too.
+            if (!bw.IsBusy) bw.RunWorkerAsync();
         }
 
         #region Button
@@ -129,7 +128,10 @@ namespace DALSARIO.Menu.SubMenu_Setting
 
                 DXMessageBox.Show("정상적으로 저장 되었습니다!", "저장", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show($"Exception : {ex.Message}");
+            }
             finally
             {
                 // Always reloads, which also discards unsaved rows and clears every check mark.
@@ -157,7 +159,10 @@ namespace DALSARIO.Menu.SubMenu_Setting
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show($"Exception : {ex.Message}");
+            }
             finally
             {
                 GetData();

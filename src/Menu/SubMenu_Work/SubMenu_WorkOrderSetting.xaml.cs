@@ -269,9 +269,9 @@ namespace DALSARIO.Menu.SubMenu_Work
             this.lbWDate.Content = "";
             this.lbWStatus.Content = "";
 
-            // RunWorkerAsync throws if the worker is still busy. A second call within the 300 ms
-            // wait therefore ends in the caller's catch block.
-            bw.RunWorkerAsync();
+            // A refresh still within its 300 ms wait loads the list afterwards, so it serves this
+            // call too.
+            if (!bw.IsBusy) bw.RunWorkerAsync();
         }
         private void btnStartWork_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
