@@ -94,8 +94,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                     DrawChart(cpk);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다." + "\n" + "ERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
         /// <summary>
@@ -284,21 +285,23 @@ namespace DALSARIO.Menu.SubMenu_Analysis
         {
             try
             {
+                // An item change clears the selection; a picked spec fills the limits again.
+                if (cbSpec.SelectedItem == null) return;
                 XPCSPEC searchModel = new XPCSPEC();
                 searchModel.SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
 
                 List<XPCSPEC> TotalList = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, searchModel);
 
-                // An empty result throws on index 0. The catch then keeps the previous limit
-                // values in the text boxes.
+                // An empty result throws on index 0, and the catch shows the failure.
                 txtSPC_Standard.Text = TotalList[0].SPC_Standard.ToString();
                 txtSPC_LCL.Text = TotalList[0].SPC_LCL.ToString();
                 txtSPC_LSL.Text = TotalList[0].SPC_LSL.ToString();
                 txtSPC_UCL.Text = TotalList[0].SPC_UCL.ToString();
                 txtSPC_USL.Text = TotalList[0].SPC_USL.ToString();
             }
-            catch
+            catch (Exception ex)
             {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다." + "\n" + "ERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
     }

@@ -58,7 +58,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis
 
                 XPCDATA_XCHART param = new XPCDATA_XCHART();
                 // An empty combo selection makes this a null dereference. The exception is
-                // swallowed by the catch at the end of the method.
+                // shown by the catch at the end of the method.
                 param.EQU_Idx = (cbEquip.SelectedItem as XPCEQUIP).EQU_Idx;
                 param.ITM_Idx = (cbItem.SelectedItem as XPCSPEC).ITM_Idx;
                 param.SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
@@ -119,8 +119,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                     #region [ R-Chart Data 등록 ]
                     List<XPCDATA_RCHART> RCharts = new List<XPCDATA_RCHART>();
                     int no = 1;
-                    // Convert.ToInt32 throws on non-integer text. The catch below then swallows
-                    // it, so the chart stays empty and no message is shown.
+                    // Convert.ToInt32 throws on non-integer text. The catch below then shows it,
+                    // and the chart stays empty.
                     int gcnum = Convert.ToInt32(txtSPC_GroupCount.Text);
 
                     #region [ Group Count = 1 -> 그룹핑 없이 데이터별 최대/최소값 처리. ]
@@ -204,9 +204,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                     #endregion
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
         #endregion
@@ -394,24 +394,24 @@ namespace DALSARIO.Menu.SubMenu_Analysis
         {
             try
             {
+                // An item change clears the selection; a picked spec fills the limits again.
+                if (cbSpec.SelectedItem == null) return;
                 XPCSPEC p = new XPCSPEC();
-                // This runs again whenever the spec list is reloaded. The selection can then be
-                // null, and the catch swallows that case.
                 p.SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
 
                 List<XPCSPEC> ret = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, p);
 
-                // Only the first returned row is used. An empty result throws, and the catch keeps
-                // the previous limit values in the text boxes.
+                // Only the first returned row is used. An empty result throws, and the catch shows
+                // the failure.
                 txtSPC_Standard.Text = ret[0].SPC_Standard.ToString();
                 txtSPC_LCL.Text = ret[0].SPC_LCL.ToString();
                 txtSPC_LSL.Text = ret[0].SPC_LSL.ToString();
                 txtSPC_UCL.Text = ret[0].SPC_UCL.ToString();
                 txtSPC_USL.Text = ret[0].SPC_USL.ToString();
             }
-            catch
+            catch (Exception ex)
             {
-
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
         #endregion

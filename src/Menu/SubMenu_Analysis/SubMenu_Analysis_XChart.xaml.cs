@@ -50,9 +50,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis
 
                 // ComboBox ( 장비 / 항목 / 사양 )
                 XPCDATA_XCHART model = new XPCDATA_XCHART();
-                // A null selection in any of these three combo boxes throws here, and the empty
-                // catch at the end of the method swallows it. The search then does nothing, with
-                // no message.
+                // A null selection in any of these three combo boxes throws here, and the catch
+                // at the end of the method shows it.
                 model.EQU_Idx = (this.cbEquip.SelectedItem as XPCEQUIP).EQU_Idx;
                 model.ITM_Idx = (this.cbItem.SelectedItem as XPCSPEC).ITM_Idx;
                 model.SPC_Idx = (this.cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
@@ -94,9 +93,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                     // X Chart 초기화
                     this._series.Points.Clear();
 
-                    // Y축 최소값 & 최대값
-                    this.RangeValue.MinValue = DATV1_LIST.Min();
-                    this.RangeValue.MaxValue = DATV1_LIST.Max();
+                    // Y축 최소값 & 최대값: LSL ~ USL, widened to the data in DrawChart
+                    this.RangeValue.MinValue = Convert.ToDouble(this.txtSPC_LSL.Text);
+                    this.RangeValue.MaxValue = Convert.ToDouble(this.txtSPC_USL.Text);
 
                     // 기준선(Line) 표시
                     this.LCLValue.Value = Convert.ToDouble(this.txtSPC_LCL.Text);
@@ -138,7 +137,11 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                     // Chart에 그려주기
                     this.DrawChart(list);
                 }
-            } catch { }
+            }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private void DrawChart(List<XPCDATA_XCHART> list)
@@ -279,6 +282,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis
         {
             try
             {
+                // An item change clears the selection; a picked spec fills the limits again.
+                if (this.cbSpec.SelectedItem == null) return;
                 // 사양에 대한 ComboBox 선택 이벤트 변경시
                 XPCSPEC model = new XPCSPEC();
                 model.SPC_Idx = (this.cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
@@ -291,7 +296,10 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                 this.txtSPC_UCL.Text = list[0].SPC_UCL.ToString();
                 this.txtSPC_USL.Text = list[0].SPC_USL.ToString();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
     }
 }

@@ -63,7 +63,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                 _seriesR.Points.Clear();
                 XPCDATA_XCHART param = new XPCDATA_XCHART();
                 // A missing equipment, item or spec selection makes these casts yield null. The
-                // member access then throws, and the outer catch ends the search silently.
+                // member access then throws, and the outer catch shows it.
                 param.EQU_Idx = (cbEquip.SelectedItem as XPCEQUIP).EQU_Idx;
                 param.ITM_Idx = (cbItem.SelectedItem as XPCSPEC).ITM_Idx;
                 param.SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
@@ -101,7 +101,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                 {
                     // These values are parsed from the read-only boxes filled by
                     // cbSpec_EditValueChanged. If a box is empty or not numeric, Convert throws.
-                    // The outer catch then ends the search with the charts left empty.
+                    // The outer catch then shows it, with the charts left empty.
                     LCLValue.Value = Convert.ToDouble(txtSPC_LCL.Text);
                     UCLValue.Value = Convert.ToDouble(txtSPC_UCL.Text);
                     CenterValue.Value = Convert.ToDouble(txtSPC_Standard.Text);
@@ -228,9 +228,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -434,6 +434,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis
         {
             try
             {
+                // An item change clears the selection; a picked spec fills the limits again.
+                if (cbSpec.SelectedItem == null) return;
                 XPCSPEC param = new XPCSPEC();
                 // The spec is looked up again by its index to fill the limit boxes.
                 param.SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
@@ -441,15 +443,18 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                 List<XPCSPEC> ret = new List<XPCSPEC>();
                 ret = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, param);
 
-                // Only the first returned row is used. An empty result throws here, and the boxes
-                // keep their previous values.
+                // Only the first returned row is used. An empty result throws here, and the catch
+                // shows the failure.
                 txtSPC_Standard.Text = ret[0].SPC_Standard.ToString();
                 txtSPC_LCL.Text = ret[0].SPC_LCL.ToString();
                 txtSPC_LSL.Text = ret[0].SPC_LSL.ToString();
                 txtSPC_UCL.Text = ret[0].SPC_UCL.ToString();
                 txtSPC_USL.Text = ret[0].SPC_USL.ToString();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
     }
 

@@ -261,8 +261,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
             try
             {
                 this.cbEquip.ItemsSource = null;
-                // Requires both a line and a process to be selected; with either null the cast
-                // throws and the error message is shown.
+                // A line change clears the process selection; equipment waits for a process.
+                if (this.cbProcess.SelectedItem == null) return;
                 this.cbEquip.ItemsSource = XProc.GetProc<XPCEQUIP>(eSP.XPCEQUIP_GET, new XPCEQUIP
                 {
                     LIN_Idx = (this.cbLine.SelectedItem as XPCLINE).LIN_Idx,
@@ -280,9 +280,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
             try
             {
                 this.cbItem.ItemsSource = null;
-                // This loads the spec list into the item combo and is only reached from the model
+                // Reloads the item list, as the constructor fills it; only reached from the model
                 // change handler.
-                this.cbItem.ItemsSource = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, new XPCSPEC());
+                this.cbItem.ItemsSource = XProc.GetProc<XPCITEM>(eSP.XPCITEM_GET, new XPCITEM());
             }
             catch (Exception err)
             {
@@ -296,7 +296,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
             {
                 this.cbSpec.ItemsSource = null;
                 // Changing the item reloads specs, and the spec change handler then fills the
-                // limit boxes.
+                // limit boxes. A model change clears the item selection; specs wait for an item.
+                if (this.cbItem.SelectedItem == null) return;
                 this.cbSpec.ItemsSource = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, new XPCSPEC
                 {
                     ITM_Idx = (this.cbItem.SelectedItem as XPCITEM).ITM_Idx
@@ -332,6 +333,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
         {
             try
             {
+                // An item change clears the selection; a picked spec fills the limits again.
+                if (this.cbSpec.SelectedItem == null) return;
                 XPCSPEC param = new XPCSPEC();
                 // Fetches a single spec by index; an empty result makes result[0] throw and leaves
                 // the previous limit texts in place.

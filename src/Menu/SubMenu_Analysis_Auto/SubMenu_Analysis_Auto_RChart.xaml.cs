@@ -144,9 +144,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     List<Entities.XPCDATA_RCHART> list = new List<Entities.XPCDATA_RCHART>();
 
                     int i = 1;
-                    // Convert.ToInt32 throws on a group size that is not a whole number. The empty
-                    // catch at the end of this method then stops the search with no message, after
-                    // the chart and grid were already cleared.
+                    // Convert.ToInt32 throws on a group size that is not a whole number. The catch
+                    // at the end of this method then shows it, after the chart and grid were
+                    // already cleared.
                     int s = Convert.ToInt32(this.txtSPC_GroupCount.Text);
 
                     // With a group size of 1, each measurement is its own row, and R is the
@@ -226,9 +226,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     this.DrawChart(list);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                DevExpress.Xpf.Core.DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
             }
         }
 
@@ -396,20 +396,24 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
         {
             try
             {
+                // An item change clears the selection; a picked spec fills the limits again.
+                if (this.cbSpec.SelectedItem == null) return;
                 Entities.XPCSPEC xc = new Entities.XPCSPEC();
                 xc.SPC_Idx = (this.cbSpec.SelectedItem as Entities.XPCSPEC).SPC_Idx;
 
                 var ret = LIB.XProc.GetProc<Entities.XPCSPEC>(eSP.XPCSPEC_GET, xc);
 
-                // If the spec query returns no rows, ret[0] throws and the catch keeps the
-                // previous spec's limits in the boxes. A search would then use those old limits.
+                // If the spec query returns no rows, ret[0] throws and the catch shows the failure.
                 this.txtSPC_Standard.Text = ret[0].SPC_Standard.ToString();
                 this.txtSPC_LCL.Text = ret[0].SPC_LCL.ToString();
                 this.txtSPC_LSL.Text = ret[0].SPC_LSL.ToString();
                 this.txtSPC_UCL.Text = ret[0].SPC_UCL.ToString();
                 this.txtSPC_USL.Text = ret[0].SPC_USL.ToString();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DevExpress.Xpf.Core.DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
         }
     }
 }

@@ -49,7 +49,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
             {
                 // Only equipment, process and spec are checked here. Line and item are read with
                 // "as" casts in btnSearch_Click, so an empty line or item selection makes the
-                // search throw into its empty catch.
+                // search throw into its catch, which shows the error.
                 if (cbEquip.SelectedItem == null)  { return false; }
                 if (cbProcess.SelectedItem == null) { return false; }
                 if(cbSpec.SelectedItem == null) { return false; }
@@ -126,12 +126,12 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     LSLValue_Title.Content = "LSL = " + LSLValue.Value;
                     USLValue_Title.Content = "USL = " + USLValue.Value;
 
-                    // The axis is padded by 0.1% of each spec limit, so points sitting exactly on
-                    // LSL or USL are not clipped. For example, LSL 10 and USL 20 give a range of
-                    // 9.99 to 20.02. The padding scales with the limit itself, so a limit of zero
-                    // gets no padding.
-                    RangeValue.MinValue = (double)LSLValue.Value - (double)LSLValue.Value * 0.001;
-                    RangeValue.MaxValue = (double)USLValue.Value + (double)USLValue.Value * 0.001;  
+                    // The axis is padded outward by 0.1% of each spec limit's size, so points
+                    // sitting exactly on LSL or USL are not clipped. For example, LSL 10 and USL
+                    // 20 give a range of 9.99 to 20.02, and LSL -10 gives -10.01. The padding
+                    // scales with the limit itself, so a limit of zero gets no padding.
+                    RangeValue.MinValue = (double)LSLValue.Value - Math.Abs((double)LSLValue.Value) * 0.001;
+                    RangeValue.MaxValue = (double)USLValue.Value + Math.Abs((double)USLValue.Value) * 0.001;  
                     #endregion
 
                     #region ** Report
@@ -158,7 +158,10 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         #endregion
 
@@ -256,9 +259,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
             try
             {
                 cbItem.ItemsSource = null;
-                // This loads spec entities with an empty filter into cbItem, while the search
-                // casts cbItem.SelectedItem to XPCITEM.
-                cbItem.ItemsSource = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, new XPCSPEC());
+                // Reloads the item list, as the constructor fills it; the search casts
+                // cbItem.SelectedItem to XPCITEM.
+                cbItem.ItemsSource = XProc.GetProc<XPCITEM>(eSP.XPCITEM_GET, new XPCITEM());
             }
             catch {}
         }
@@ -299,12 +302,14 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
         {
             try
             {
+                // An item change clears the selection; a picked spec fills the limits again.
+                if (cbSpec.SelectedItem == null) return;
                 XPCSPEC entity = new XPCSPEC();
 
                 entity.SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
 
-                // Only the first returned row is used. An empty result throws on list[0] and
-                // leaves the previous limit texts in place.
+                // Only the first returned row is used. An empty result throws on list[0], which
+                // the catch shows.
                 List<XPCSPEC> list = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, entity);
 
                 txtSPC_Standard.Text = list[0].SPC_Standard.ToString();
@@ -313,7 +318,10 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                 txtSPC_UCL.Text = list[0].SPC_UCL.ToString();
                 txtSPC_USL.Text = list[0].SPC_USL.ToString();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         #endregion
         #endregion

@@ -124,11 +124,11 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     LSLValue_Title.Content = "LSL = " + LSLValue.Value;
                     USLValue_Title.Content = "USL = " + USLValue.Value;
 
-                    // The axis is padded by 0.1% of each spec limit so the LSL and USL lines are
-                    // not drawn on the chart edge. For example, an LSL of 10 and a USL of 20 give
-                    // an axis from 9.99 to 20.02.
-                    RangeValue.MinValue = (double)LSLValue.Value - ((double)LSLValue.Value) * 0.001;
-                    RangeValue.MaxValue = (double)USLValue.Value + ((double)USLValue.Value) * 0.001;
+                    // The axis is padded outward by 0.1% of each spec limit's size so the LSL and
+                    // USL lines are not drawn outside the chart. For example, an LSL of 10 and a
+                    // USL of 20 give an axis from 9.99 to 20.02, and an LSL of -10 gives -10.01.
+                    RangeValue.MinValue = (double)LSLValue.Value - Math.Abs((double)LSLValue.Value) * 0.001;
+                    RangeValue.MaxValue = (double)USLValue.Value + Math.Abs((double)USLValue.Value) * 0.001;
 
                     // The R chart limits are derived from the spec text boxes rather than from the
                     // data. The gap is the spec width: a USL of 20 and an LSL of 10 give a gap of
@@ -330,7 +330,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
             try
             {
                 cbEquip.ItemsSource = null;
-                // Equipment is filtered by both the selected line and process.
+                // Equipment is filtered by both the selected line and process; a line change
+                // clears the process selection, and equipment waits for a process.
+                if (cbProcess.SelectedItem == null) return;
                 cbEquip.ItemsSource = LIB.XProc.GetProc<XPCEQUIP>(eSP.XPCEQUIP_GET, new XPCEQUIP() { LIN_Idx = (cbLine.SelectedItem as XPCLINE).LIN_Idx, PRC_Idx = (cbProcess.SelectedItem as XPCPROCESS).PRC_Idx });
             }
             catch (Exception ex)
@@ -344,9 +346,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
             try
             {
                 cbItem.ItemsSource = null;
-                // The item combo is reloaded with spec rows, so its entries are XPCSPEC rather
-                // than XPCITEM.
-                cbItem.ItemsSource = LIB.XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, new XPCSPEC() { });
+                // The item combo is reloaded with item rows, as the constructor fills it.
+                cbItem.ItemsSource = LIB.XProc.GetProc<XPCITEM>(eSP.XPCITEM_GET, new XPCITEM());
             }
             catch (Exception ex)
             {
@@ -359,7 +360,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
             try
             {
                 cbSpec.ItemsSource = null;
-                // Specs are filtered by the selected item.
+                // Specs are filtered by the selected item; a model change clears it, and specs
+                // wait for an item.
+                if (cbItem.SelectedItem == null) return;
                 cbSpec.ItemsSource = LIB.XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, new XPCSPEC() { ITM_Idx = (cbItem.SelectedItem as XPCITEM).ITM_Idx });
             }
             catch (Exception ex)
@@ -400,9 +403,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
         {
             try
             {
+                // An item change clears the selection; a picked spec fills the limits again.
+                if (cbSpec.SelectedItem == null) return;
                 XPCSPEC pc = new XPCSPEC();
-                // This runs also when ItemsSource is reset to null and the selection is cleared.
-                // The null selection then throws and the error box is shown.
                 pc.SPC_Idx = (cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
 
                 List<XPCSPEC> ret = LIB.XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, pc);

@@ -120,10 +120,10 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     }
 
                     this._series.Points.Clear();
-                    // Y range starts at the data min/max; DrawChart widens it only where data
-                    // falls outside the spec limits.
-                    this.RangeValue.MinValue = ChartRangeList.Min();
-                    this.RangeValue.MaxValue = ChartRangeList.Max();
+                    // Y range starts at the spec limits; DrawChart widens it only where data
+                    // falls outside them.
+                    this.RangeValue.MinValue = Convert.ToDouble(this.txtSPC_LSL.Text);
+                    this.RangeValue.MaxValue = Convert.ToDouble(this.txtSPC_USL.Text);
 
                     this.LCLValue.Value = Convert.ToDouble(this.txtSPC_LCL.Text);
                     this.UCLValue.Value = Convert.ToDouble(this.txtSPC_UCL.Text);
@@ -139,7 +139,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
 
                     this.x_count.Content = ChartRangeList.Count().ToString();
                     // All counts re-parse the limit text boxes, so an empty or non-numeric box
-                    // throws here and the empty catch below leaves the chart and labels
+                    // throws here and the catch below shows it, with the chart and labels
                     // half-updated.
                     this.x_okCount.Content = ChartRangeList.Where(x => x >= Convert.ToDouble(this.txtSPC_LSL.Text) && x <= Convert.ToDouble(this.txtSPC_USL.Text)).Count();
                     this.x_lslOver.Content = ChartRangeList.Where(x => x < Convert.ToDouble(this.txtSPC_LSL.Text)).Count();
@@ -155,8 +155,10 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     DrawChart(list);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
         }
 
         private void DrawChart(List<XPCDATA_XCHART> list)
@@ -176,8 +178,8 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     this._series.Points.Add(sp);
                 }
 
-                // Only stretches the Y range up when a value exceeds USL; the range is never set
-                // from the limit lines themselves.
+                // Stretches the Y range past the spec limits only where a value falls outside
+                // them.
                 if (list.Select(m => m.DATV1).Max() > Convert.ToDouble(this.USLValue.Value))
                 {
                     this.RangeValue.MaxValue = list.Select(m => m.DATV1).Max();
@@ -317,10 +319,11 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
         {
             try
             {
+                // An item change clears the selection; a picked spec fills the limits again.
+                if (this.cbSpec.SelectedItem == null) return;
                 XPCSPEC item = new XPCSPEC();                
                 item.SPC_Idx = (this.cbSpec.SelectedItem as XPCSPEC).SPC_Idx;
-                // An empty result makes itm[0] throw, and the empty catch keeps the previous limit
-                // values in the boxes.
+                // An empty result makes itm[0] throw, and the catch shows the failure.
                 List<XPCSPEC> itm = XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, item);
                 this.txtSPC_Standard.Text = itm[0].SPC_Standard.ToString();
                 this.txtSPC_LCL.Text = itm[0].SPC_LCL.ToString();
@@ -328,7 +331,10 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                 this.txtSPC_UCL.Text = itm[0].SPC_UCL.ToString();
                 this.txtSPC_USL.Text = itm[0].SPC_USL.ToString();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DXMessageBox.Show("데이터 조회에 실패하였습니다.\nERROR MSG: " + ex.Message, "ERROR", MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
         }
         #endregion
     }
