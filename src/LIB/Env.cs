@@ -40,7 +40,7 @@ namespace DALSARIO.LIB
         /// <param name="filePath">파일 경로</param>
         /// <returns>성공 여부</returns>
         [DllImport("kernel32")]
-        private static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
+        private static extern int WritePrivateProfileString(string section, string key, string val, string filePath);
 
 
 
@@ -68,7 +68,7 @@ namespace DALSARIO.LIB
         {
             // A new INI file, section or key is created if absent; a failed write throws, so the
             // caller can report it.
-            if ((int)WritePrivateProfileString(section, key, temp, FilePath) == 0)
+            if (WritePrivateProfileString(section, key, temp, FilePath) == 0)
                 throw new IOException($"{FilePath} [{section}] {key} 쓰기에 실패했습니다.");
         }
     }
