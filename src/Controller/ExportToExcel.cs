@@ -11,7 +11,7 @@ namespace DALSARIO.Controller
     /// </summary>
     public static class ExportToExcel
     {
-        public static void Open(DevExpress.Spreadsheet.Worksheet workbook)
+        public static void Open(DevExpress.Spreadsheet.Worksheet worksheet)
         {
             try
             {
@@ -21,7 +21,7 @@ namespace DALSARIO.Controller
                 {
                     Width = 1024,
                     Height = 768,
-                    Content = new ExcelReport(workbook),
+                    Content = new ExcelReport(worksheet),
                     WindowStartupLocation = WindowStartupLocation.CenterScreen,
                 };
                 exportWindow.Show();

@@ -37,8 +37,8 @@ namespace DALSARIO.LIB
         {
             // Returns null both when the call failed (mProcDS gave null) and when the procedure
             // produced no result set.
-            var dt = mProcDS(procedure, ModelField, CommonField, ref strError, ref TotalQuery);
-            return dt?.Tables.Count == 0 ? null : dt?.Tables[0];
+            var ds = mProcDS(procedure, ModelField, CommonField, ref strError, ref TotalQuery);
+            return ds?.Tables.Count == 0 ? null : ds?.Tables[0];
         }
         /// <returns>반환값이 DataSet 인 프로시져</returns>
         public static DataSet mProcDS(eSP procedure, object ModelField, object CommonField, ref string strError, ref int? TotalQuery)
@@ -56,27 +56,27 @@ namespace DALSARIO.LIB
 
                     // The enum member name is used verbatim as the procedure name, so renaming an
                     // eSP member renames the procedure that gets called.
-                    var cmd = new SqlDataAdapter(procedure.ToString(), sqlCon);
-                    cmd.SelectCommand.CommandType = CommandType.StoredProcedure;
+                    var adapter = new SqlDataAdapter(procedure.ToString(), sqlCon);
+                    adapter.SelectCommand.CommandType = CommandType.StoredProcedure;
 
                     // Parameters come from the public properties of both objects, and the two
                     // output parameters are always added last.
                     foreach (var item in setProcParam(ModelField, CommonField))
-                        cmd.SelectCommand.Parameters.Add(item);
+                        adapter.SelectCommand.Parameters.Add(item);
 
-                    var dt = new DataSet();
-                    cmd.Fill(dt);
+                    var ds = new DataSet();
+                    adapter.Fill(ds);
 
                     // These reads assume every procedure declares @sVal and @TotalQuery as
                     // outputs; a null @sVal or @TotalQuery throws here and is reported through the
                     // catch.
-                    strError = cmd.SelectCommand.Parameters["@sVal"].Value.ToString();
-                    var tq = cmd.SelectCommand.Parameters["@TotalQuery"].Value;
+                    strError = adapter.SelectCommand.Parameters["@sVal"].Value.ToString();
+                    var tq = adapter.SelectCommand.Parameters["@TotalQuery"].Value;
                     TotalQuery = Convert.ToInt32(tq);
 
                     sqlCon.Close();
 
-                    return dt;
+                    return ds;
                 }
             }
             catch (Exception ex)

@@ -11,12 +11,12 @@ namespace DALSARIO.LIB
         /// <summary>
         /// 엑셀내보내기 
         /// </summary>
-        public ExcelReport(DevExpress.Spreadsheet.Worksheet workbook)
+        public ExcelReport(DevExpress.Spreadsheet.Worksheet worksheet)
         {
             // The given sheet is copied into this control's active sheet, which is shown.
             InitializeComponent();
 
-            _spreadsheetControl.ActiveWorksheet.CopyFrom(workbook);
+            _spreadsheetControl.ActiveWorksheet.CopyFrom(worksheet);
         }
     }
 }

@@ -19,8 +19,8 @@ namespace DALSARIO.LIB
                 string strError = string.Empty;
                 var common = new Common();
 
-                var list = DBMsSql.mProcDT(esp, item, common, ref strError, ref TotalQuery);
-                return DBMsSql.mDT2List<T>(list);
+                var table = DBMsSql.mProcDT(esp, item, common, ref strError, ref TotalQuery);
+                return DBMsSql.mDT2List<T>(table);
             }
             catch (Exception ex)
             {

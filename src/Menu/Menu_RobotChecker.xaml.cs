@@ -38,7 +38,7 @@ namespace DALSARIO.Menu
                 Window.GetWindow(this).Hide();
             };
 
-            Loaded += Menu_Timecheck_Loaded;
+            Loaded += Menu_RobotChecker_Loaded;
 
             btnStartWork.MouseLeftButtonUp += (s, e) =>
             {
@@ -62,7 +62,7 @@ namespace DALSARIO.Menu
             };
         }
 
-        private void Menu_Timecheck_Loaded(object sender, RoutedEventArgs e)
+        private void Menu_RobotChecker_Loaded(object sender, RoutedEventArgs e)
         {
             try
             {

@@ -71,20 +71,20 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
             Loaded += (s, e) => _timer.Start();
             Unloaded += (s, e) => _timer.Stop();
             xvalChart.Titles.Clear();
-            var title2 = new DevExpress.Xpf.Charts.Title();
+            var title = new DevExpress.Xpf.Charts.Title();
 
 
             if (_equIdx == 1)
-                title2.Content = "절단기 #4";
+                title.Content = "절단기 #4";
 
             if (_equIdx == 2)
-                title2.Content = "절단기 #5";
+                title.Content = "절단기 #5";
 
 
-            title2.Foreground = System.Windows.Media.Brushes.White;
-            title2.HorizontalAlignment = HorizontalAlignment.Center;
+            title.Foreground = System.Windows.Media.Brushes.White;
+            title.HorizontalAlignment = HorizontalAlignment.Center;
 
-            xvalChart.Titles.Add(title2);
+            xvalChart.Titles.Add(title);
 
             XPCWORDER _temp = new XPCWORDER();
             // Every order with the running status for this equipment is checked and the last match
@@ -139,13 +139,13 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
             Loaded += (s, e) => _timer.Start();
             Unloaded += (s, e) => _timer.Stop();
             xvalChart.Titles.Clear();
-            var title2 = new DevExpress.Xpf.Charts.Title();
+            var title = new DevExpress.Xpf.Charts.Title();
 
-            title2.Content = strSubject;
-            title2.Foreground = System.Windows.Media.Brushes.White;
-            title2.HorizontalAlignment = HorizontalAlignment.Center;
+            title.Content = strSubject;
+            title.Foreground = System.Windows.Media.Brushes.White;
+            title.HorizontalAlignment = HorizontalAlignment.Center;
 
-            xvalChart.Titles.Add(title2);
+            xvalChart.Titles.Add(title);
 
             if (_xorder != null)
             {
@@ -211,7 +211,7 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
             try
             {
                 bool isDay = IsDayNight();
-                DateTime strDateTemp = DateTime.Now;
+                DateTime shiftStart = DateTime.Now;
 
                 XPCDATA_XCHART _cond = new XPCDATA_XCHART();
                 _cond.LIN_Idx = _xpcworder.LIN_Idx;
@@ -228,26 +228,26 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
                     string strTemp = DateTime.Now.ToString("yyyy-MM-dd 20:00:00");
 
                     if (DateTime.Now.Hour >= 0 && DateTime.Now.Hour < 8)
-                        strDateTemp = Convert.ToDateTime(strTemp).AddDays(-1);
+                        shiftStart = Convert.ToDateTime(strTemp).AddDays(-1);
                     else
-                        strDateTemp = Convert.ToDateTime(strTemp);
+                        shiftStart = Convert.ToDateTime(strTemp);
 
-                    _cond.Start_DateTime = strDateTemp;
+                    _cond.Start_DateTime = shiftStart;
                 }
                 else
                 {
                     string strTemp = DateTime.Now.ToString("yyyy-MM-dd 08:00:00");
                     _cond.Start_DateTime = Convert.ToDateTime(strTemp);
-                    strDateTemp = _cond.Start_DateTime;
+                    shiftStart = _cond.Start_DateTime;
                 }
 
                 // The window starts at whichever is later, the shift start or the order start, so
                 // samples from before this order began are excluded.
-                DateTime _thanTime = strDateTemp;
-                DateTime _comparetarget = Convert.ToDateTime(_xpcworder.WOD_StartDT);
-                if (DateTime.Compare(_comparetarget, _thanTime) > 0)
+                DateTime _thanTime = shiftStart;
+                DateTime orderStart = Convert.ToDateTime(_xpcworder.WOD_StartDT);
+                if (DateTime.Compare(orderStart, _thanTime) > 0)
                 {
-                    _cond.Start_DateTime = _comparetarget;
+                    _cond.Start_DateTime = orderStart;
                 }
 
                 _cond.End_DateTime = DateTime.Now;
@@ -269,7 +269,7 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
 
                 if (ret.Count > 0)
                 {
-                    List<double> dt = new List<double>();
+                    List<double> values = new List<double>();
                     List<XPCDATA_XCHART> temp = new List<XPCDATA_XCHART>();
                     // Only the last 100 samples are plotted on the X chart. The counts,
                     // percentages, CPK and R chart below all use the full result.
@@ -285,7 +285,7 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
                         temp = ret;
                     #region 대표값 별 값 셋팅
                     for (int i = 0; i < ret.Count; i++)
-                        dt.Add(ret[i].DATV1);
+                        values.Add(ret[i].DATV1);
                     #endregion
                     #region X-Chart 셋팅
                     //LCL/UCL/CENTER/LSL/USL의 값 설정
@@ -307,32 +307,32 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
                     RangeValue.MaxValue = (double)USLValue.Value + ((double)USLValue.Value * 0.001);
 
                     //카운트 설정
-                    x_count.Content = dt.Count().ToString();
+                    x_count.Content = values.Count().ToString();
 
                     // The spec limits are inclusive: a value equal to LSL or USL counts as good.
                     // Values outside the control limits are counted separately and can overlap
                     // with the spec breaches.
-                    x_okCount.Content = dt.Where(cnt => cnt >= Convert.ToDouble(_workSpecLslValue.Content)
+                    x_okCount.Content = values.Where(cnt => cnt >= Convert.ToDouble(_workSpecLslValue.Content)
                                                         && cnt <= Convert.ToDouble(_workSpecUslValue.Content)).Count();
-                    x_lslOver.Content = dt.Where(cnt => cnt < Convert.ToDouble(_workSpecLslValue.Content)).Count();
-                    x_uslOver.Content = dt.Where(cnt => cnt > Convert.ToDouble(_workSpecUslValue.Content)).Count();
+                    x_lslOver.Content = values.Where(cnt => cnt < Convert.ToDouble(_workSpecLslValue.Content)).Count();
+                    x_uslOver.Content = values.Where(cnt => cnt > Convert.ToDouble(_workSpecUslValue.Content)).Count();
 
-                    x_lclOver.Content = dt.Where(cnt => cnt < Convert.ToDouble(_workSpecLclValue.Content)).Count();
-                    x_uclOver.Content = dt.Where(cnt => cnt > Convert.ToDouble(_workSpecUclValue.Content)).Count();
+                    x_lclOver.Content = values.Where(cnt => cnt < Convert.ToDouble(_workSpecLclValue.Content)).Count();
+                    x_uclOver.Content = values.Where(cnt => cnt > Convert.ToDouble(_workSpecUclValue.Content)).Count();
 
                     //%계산 Standard
-                    x_ok_Standard.Content = ((Convert.ToDouble(dt.Where(cnt => cnt >= Convert.ToDouble(_workSpecLslValue.Content)
+                    x_ok_Standard.Content = ((Convert.ToDouble(values.Where(cnt => cnt >= Convert.ToDouble(_workSpecLslValue.Content)
                                                         && cnt <= Convert.ToDouble(_workSpecUslValue.Content)).Count()) / Convert.ToDouble(x_count.Content.ToString())) * 100.0).ToString("F1") + " %";
                     //%계산 Spec
-                    x_ok_Spec.Content = ((Convert.ToDouble(dt.Where(cnt => cnt >= Convert.ToDouble(_workSpecLclValue.Content)
+                    x_ok_Spec.Content = ((Convert.ToDouble(values.Where(cnt => cnt >= Convert.ToDouble(_workSpecLclValue.Content)
                                                         && cnt <= Convert.ToDouble(_workSpecUclValue.Content)).Count()) / Convert.ToDouble(x_count.Content.ToString())) * 100.0).ToString("F1") + " %";
                     _totalCount.Content = ret.Count.ToString(); ;
                     // Only the label for the current shift is updated. The other shift's label
                     // keeps whatever it last showed.
                     if (!isDay)
-                        _nightCount.Content = Convert.ToDouble(ret.Where(day_cnt => day_cnt.DAT_CreateDT >= strDateTemp && day_cnt.DAT_CreateDT <= DateTime.Now).Count()).ToString();
+                        _nightCount.Content = Convert.ToDouble(ret.Where(day_cnt => day_cnt.DAT_CreateDT >= shiftStart && day_cnt.DAT_CreateDT <= DateTime.Now).Count()).ToString();
                     else
-                        _dayCount.Content = Convert.ToDouble(ret.Where(day_cnt => day_cnt.DAT_CreateDT >= strDateTemp && day_cnt.DAT_CreateDT <= DateTime.Now).Count()).ToString();
+                        _dayCount.Content = Convert.ToDouble(ret.Where(day_cnt => day_cnt.DAT_CreateDT >= shiftStart && day_cnt.DAT_CreateDT <= DateTime.Now).Count()).ToString();
 
                     //cpk값 구하기
                     List<string> text_data = ret.Select(m => m.DATV1.ToString()).ToList();
@@ -570,11 +570,11 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
             bool isDay = false;
             try
             {
-                TimeSpan _timespan_one = DateTime.Now.TimeOfDay;
-                TimeSpan _timespan_two = new TimeSpan(7, 59, 59);
-                TimeSpan _timespan_three = new TimeSpan(20, 0, 0);
+                TimeSpan now = DateTime.Now.TimeOfDay;
+                TimeSpan dayBegin = new TimeSpan(7, 59, 59);
+                TimeSpan nightBegin = new TimeSpan(20, 0, 0);
 
-                if (_timespan_one > _timespan_two && _timespan_one < _timespan_three)
+                if (now > dayBegin && now < nightBegin)
                     isDay = true;
             }
             catch { }

@@ -305,10 +305,10 @@ namespace DALSARIO.Menu.SubMenu_Work
                         // status text "작업중". If one is found, the start is refused.
                         for (int rowHandle = 0; rowHandle < _tv.Nodes.Count; rowHandle++)
                         {
-                            XPCWORDER rownad = _tv.Nodes[rowHandle].Content as XPCWORDER;
+                            XPCWORDER order = _tv.Nodes[rowHandle].Content as XPCWORDER;
                             // Equipment is matched by display name, not index. Two pieces of
                             // equipment with the same name count as one here.
-                            if (rownad.EQU_Name == this.lbWEquip.Content.ToString() && rownad.WOD_Status == "작업중")
+                            if (order.EQU_Name == this.lbWEquip.Content.ToString() && order.WOD_Status == "작업중")
                             {
                                 check = true;
                                 DXMessageBox.Show("현재 같은 설비에 작업중인 항목이 있습니다.\r작업종료를 선택하신후 다시 시작을 누르세요", "경고", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -381,8 +381,8 @@ namespace DALSARIO.Menu.SubMenu_Work
                         bool check = false;
                         for (int rowHandle = 0; rowHandle < _tv.Nodes.Count; rowHandle++)
                         {
-                            XPCWORDER rownad = _tv.Nodes[rowHandle].Content as XPCWORDER;
-                            if (rownad.EQU_Name == this.lbWEquip.Content.ToString() && this.lbWStatus.Content.ToString() == "완료" )
+                            XPCWORDER order = _tv.Nodes[rowHandle].Content as XPCWORDER;
+                            if (order.EQU_Name == this.lbWEquip.Content.ToString() && this.lbWStatus.Content.ToString() == "완료" )
                             {
                                 check = true;
                                 DXMessageBox.Show("이미 완료된 항목을 선택하였습니다. 대기중인 항목을 선택하세요", "경고", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -474,7 +474,7 @@ namespace DALSARIO.Menu.SubMenu_Work
         {
             // This becomes true once at least one checked order has been deleted. It decides both
             // the success message and the refresh.
-            bool soap = false;
+            bool isDeleted = false;
             try
             {
                 for (int rowHandle = 0; rowHandle < _tv.Nodes.Count; rowHandle++)
@@ -496,12 +496,12 @@ namespace DALSARIO.Menu.SubMenu_Work
                         }
 
 
-                        soap = true;
+                        isDeleted = true;
                     }
                 }
 
                 // Also shows when every ticked row failed or none was ticked.
-                if(!soap)
+                if(!isDeleted)
                 {
                     DXMessageBox.Show("선택한 데이터가 없습니다.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
@@ -514,7 +514,7 @@ namespace DALSARIO.Menu.SubMenu_Work
             {
                 // The list is refreshed only after a delete succeeded. When nothing was deleted,
                 // the grid and its ticks stay as they were.
-                if (soap)
+                if (isDeleted)
                 {
                     DXMessageBox.Show("정상적으로 삭제 되었습니다!", "삭제", MessageBoxButton.OK, MessageBoxImage.Information);
                     GetData();
