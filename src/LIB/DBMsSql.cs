@@ -20,7 +20,6 @@ namespace DALSARIO.LIB
         /// </summary>
         public static string _mConString = "Password=<password>; Persist Security Info=True;User ID=spc_user;Initial Catalog=SPC_DB;Data Source=192.168.0.201,14333";
 
-        private static SqlConnection _mSqlConnection = new SqlConnection();
         public static string _mSqlErrorMsg;
         #endregion
 
@@ -71,8 +70,7 @@ namespace DALSARIO.LIB
                     // outputs; a null @sVal or @TotalQuery throws here and is reported through the
                     // catch.
                     strError = adapter.SelectCommand.Parameters["@sVal"].Value.ToString();
-                    var tq = adapter.SelectCommand.Parameters["@TotalQuery"].Value;
-                    TotalQuery = Convert.ToInt32(tq);
+                    TotalQuery = Convert.ToInt32(adapter.SelectCommand.Parameters["@TotalQuery"].Value);
 
                     sqlCon.Close();
 
@@ -95,8 +93,8 @@ namespace DALSARIO.LIB
             // applies to them.
             var parameter = new List<SqlParameter>();
 
-            if ((model1) != null)
-                foreach (var pi in ((object)model1).GetType().GetProperties())
+            if (model1 != null)
+                foreach (var pi in model1.GetType().GetProperties())
                 {
                     object value = pi.GetValue(model1, null);
 

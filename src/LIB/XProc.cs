@@ -39,7 +39,7 @@ namespace DALSARIO.LIB
                 int? TotalQuery = 0;
                 string strError = string.Empty;
                 var common = new Common();
-                var list = DBMsSql.mProcDT(esp, item, common, ref strError, ref TotalQuery);
+                DBMsSql.mProcDT(esp, item, common, ref strError, ref TotalQuery);
 
                 // Success is decided only by the @sVal output: any non-empty text, including the
                 // "Exception :" text set on failure, counts as a failure.
@@ -69,7 +69,7 @@ namespace DALSARIO.LIB
                 string strError = string.Empty;
                 var common = new Common();
 
-                var list = DBMsSql.mProcDT(esp, item, common, ref strError, ref TotalQuery);
+                DBMsSql.mProcDT(esp, item, common, ref strError, ref TotalQuery);
 
                 // Same rule as SetProc: an empty @sVal means success.
                 if (strError != "")

@@ -5,9 +5,6 @@ using System.Windows.Input;
 using DALSARIO.Controller;
 
 
-using DALSARIO.Controller;
-
-
 namespace DALSARIO.Menu
 {
   public partial class Menu_Setting : UserControl

@@ -166,17 +166,17 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
 
             // Resets when nTimer reaches 12 and flips the colour, so the next sweep repaints the
             // cells in the other colour.
-            if (nTimer >= 12)
+            if (nTimer >= _listBorder.Count)
             {
                 isBackColor = 1 - isBackColor;
                 nTimer = 0;
             }
 
             if (isBackColor == 0)
-                _listBorder[nTimer % 12].Background = System.Windows.Media.Brushes.DarkBlue;
+                _listBorder[nTimer % _listBorder.Count].Background = System.Windows.Media.Brushes.DarkBlue;
 
             else
-                _listBorder[nTimer % 12].Background = System.Windows.Media.Brushes.Black;
+                _listBorder[nTimer % _listBorder.Count].Background = System.Windows.Media.Brushes.Black;
 
 
 
@@ -243,9 +243,8 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
 
                 // The window starts at whichever is later, the shift start or the order start, so
                 // samples from before this order began are excluded.
-                DateTime _thanTime = shiftStart;
                 DateTime orderStart = Convert.ToDateTime(_xpcworder.WOD_StartDT);
-                if (DateTime.Compare(orderStart, _thanTime) > 0)
+                if (DateTime.Compare(orderStart, shiftStart) > 0)
                 {
                     _cond.Start_DateTime = orderStart;
                 }
@@ -326,13 +325,13 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
                     //%계산 Spec
                     x_ok_Spec.Content = ((Convert.ToDouble(values.Where(cnt => cnt >= Convert.ToDouble(_workSpecLclValue.Content)
                                                         && cnt <= Convert.ToDouble(_workSpecUclValue.Content)).Count()) / Convert.ToDouble(x_count.Content.ToString())) * 100.0).ToString("F1") + " %";
-                    _totalCount.Content = ret.Count.ToString(); ;
+                    _totalCount.Content = ret.Count.ToString();
                     // Only the label for the current shift is updated. The other shift's label
                     // keeps whatever it last showed.
                     if (!isDay)
-                        _nightCount.Content = Convert.ToDouble(ret.Where(day_cnt => day_cnt.DAT_CreateDT >= shiftStart && day_cnt.DAT_CreateDT <= DateTime.Now).Count()).ToString();
+                        _nightCount.Content = ret.Where(day_cnt => day_cnt.DAT_CreateDT >= shiftStart && day_cnt.DAT_CreateDT <= DateTime.Now).Count().ToString();
                     else
-                        _dayCount.Content = Convert.ToDouble(ret.Where(day_cnt => day_cnt.DAT_CreateDT >= shiftStart && day_cnt.DAT_CreateDT <= DateTime.Now).Count()).ToString();
+                        _dayCount.Content = ret.Where(day_cnt => day_cnt.DAT_CreateDT >= shiftStart && day_cnt.DAT_CreateDT <= DateTime.Now).Count().ToString();
 
                     //cpk값 구하기
                     List<string> text_data = ret.Select(m => m.DATV1.ToString()).ToList();
@@ -366,7 +365,7 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
                     // This value is used both as the displayed group count and as the number of
                     // samples per group below. For 120 samples it is 120 / 50 + 1 = 3, which gives
                     // groups of 3.
-                    int nGroupcnt = nGroupcnt = (ret.Count / 50) + 1;
+                    int nGroupcnt = (ret.Count / 50) + 1;
                     r_groupcount.Content = nGroupcnt;
                     r_center.Content = _workSpecStandValue.Content;
                     r_lcl.Content = _workSpecLclValue.Content;
@@ -495,7 +494,7 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
 
                     SeriesPoint point2 = new SeriesPoint();
                     point2.Argument = (i - 12).ToString();
-                    point2.Value = Convert.ToDouble(cpk.NormalDist[i]);
+                    point2.Value = cpk.NormalDist[i];
 
                     _seriesBar.Points.Add(point1);
                     _seriesLine.Points.Add(point2);

@@ -19,7 +19,7 @@ namespace DALSARIO.Menu.SubMenu_Setting
             get
             {
                 // With all four boxes empty this returns "..." rather than an empty string.
-                return (txtIP1.Text + "." + txtIP2.Text + "." + txtIP3.Text + "." + txtIP4.Text).ToString();
+                return txtIP1.Text + "." + txtIP2.Text + "." + txtIP3.Text + "." + txtIP4.Text;
             }
             set
             {
