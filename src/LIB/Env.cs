@@ -63,7 +63,7 @@ namespace DALSARIO.LIB
         /// </summary>
         /// <param name="section">섹션 명</param>
         /// <param name="key">호출 키</param>
-        /// <param name="temp">쓰고 싶어요 값</param>
+        /// <param name="temp">기록할 값</param>
         public static void SetEnv(string section, string key, string temp)
         {
             // A new INI file, section or key is created if absent; a failed write throws, so the

@@ -58,7 +58,7 @@ namespace DALSARIO.Menu.SubMenu_RobotChecker
                     return;
                 }
 
-                // Ordinal invariant sort puts COM10 before COM2.
+                // The invariant-culture sort puts COM10 before COM2.
                 Array.Sort(ports, StringComparer.InvariantCulture);
 
                 foreach (string port in ports)

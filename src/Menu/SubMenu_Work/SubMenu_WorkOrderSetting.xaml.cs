@@ -192,13 +192,16 @@ namespace DALSARIO.Menu.SubMenu_Work
                 this._tv.MoveNextCell();
                 this._tv.MovePrevCell();
 
-                // This stays true unless SetProc reports 0 rows, so the success message appears
-                // only after a write that changed something.
+                // This stays true unless SetProc fails, so the success message appears only
+                // after the order was written.
                 var check = true;
 
                 /// SPC Idx가 있을 때만 Save
                 if (this.lbSpcName.TabIndex > 0)
                 {
+                    // A new order is written with empty start and end times and status code
+                    // "100". The list shows statuses as text such as "대기", which is what the
+                    // Start and Stop handlers compare against.
                     /// 파라미터 선언
                     XPCWORDER row = new XPCWORDER()
                     {
@@ -217,9 +220,6 @@ namespace DALSARIO.Menu.SubMenu_Work
                     {
                         /// 에러처리
                         DXMessageBox.Show("데이터 저장에 실패했습니다.\n다시 시도하세요.\n문제가 지속되면 관리자에게 문의하세요.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
-                        // A new order is written with empty start and end times and status code
-                        // "100". The list shows statuses as text such as "대기", which is what the
-                        // Start and Stop handlers compare against.
                         check = false;
                     }
 
