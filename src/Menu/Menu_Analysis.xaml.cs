@@ -69,7 +69,7 @@ namespace DALSARIO.Menu
 
             this.btnRalvorio.MouseLeftButtonUp += (s, e) =>
             {
-                XNavControl.ContentClick((s as Label).Content.ToString(), new SubMenu_Anaylsis_Auto_Ralvorio());
+                XNavControl.ContentClick((s as Label).Content.ToString(), new SubMenu_Analysis_Auto_Ralvorio());
             };
         }
 

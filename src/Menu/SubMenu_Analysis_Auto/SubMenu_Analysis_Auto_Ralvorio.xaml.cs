@@ -24,11 +24,11 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
     }
 
     /// <summary>
-    /// SubMenu_Anaylsis_Auto_Ralvorio.xaml에 대한 상호 작용 논리
+    /// SubMenu_Analysis_Auto_Ralvorio.xaml에 대한 상호 작용 논리
     /// </summary>
-    public partial class SubMenu_Anaylsis_Auto_Ralvorio : UserControl
+    public partial class SubMenu_Analysis_Auto_Ralvorio : UserControl
     {
-        public SubMenu_Anaylsis_Auto_Ralvorio()
+        public SubMenu_Analysis_Auto_Ralvorio()
         {
             this.InitializeComponent();
             this.deStart_DateTime.Text = DateTime.Now.ToString("yyyy-MM-dd");
