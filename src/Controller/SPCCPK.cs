@@ -15,7 +15,7 @@ namespace DALSARIO.Controller
         private const double MinCalcCount = 30;
 
         public int _currSample;
-        //-------Parametr------
+        //-------Parameter------
         public bool IsUSL { get; set; }
         public bool IsLSL { get; set; }
         public double USL { get; set; }
@@ -139,24 +139,23 @@ namespace DALSARIO.Controller
             double begin = LSL - tGAP * 2 - tGAP / 2;
 
             int[] IX = new int[25];
-            double[] Gugan1 = new double[25];
-            double[] Gugan2 = new double[25];
-            double[] Gugan3 = new double[25];
+            double[] tGuganBegin = new double[25];
+            double[] tGuganEnd = new double[25];
+            double[] tGuganCenter = new double[25];
             int[] Gcnt = new int[25];
             int[] GxCount = new int[25];
             int[] GxCount2 = new int[25];
-            int[] GxCount3 = new int[25];
             double[] GxPER = new double[25];
             #region 한전프따라식
             for (int i = 0; i < 25; i++)
             {
                 if (i == 0)
-                    Gugan1[i] = begin;
+                    tGuganBegin[i] = begin;
                 else
-                    Gugan1[i] = Gugan2[i - 1];
+                    tGuganBegin[i] = tGuganEnd[i - 1];
 
-                Gugan2[i] = Gugan1[i] + tGAP;
-                Gugan3[i] = Gugan1[i] + tGAP / 2;
+                tGuganEnd[i] = tGuganBegin[i] + tGAP;
+                tGuganCenter[i] = tGuganBegin[i] + tGAP / 2;
                 // IX runs from -12 to 12, giving each bin's offset in bin widths from the center
                 // bin.
                 IX[i] = -12 + i;
@@ -169,14 +168,14 @@ namespace DALSARIO.Controller
             {
                 // Out-of-range values are overwritten in ListData with the outer bin centre, so
                 // they land in bin 0 or 24 and the stored data changes.
-                if (ListData[i] < Gugan1[0])
-                    ListData[i] = Gugan3[0];
-                else if (ListData[i] >= Gugan2[24])
-                    ListData[i] = Gugan3[24];
+                if (ListData[i] < tGuganBegin[0])
+                    ListData[i] = tGuganCenter[0];
+                else if (ListData[i] >= tGuganEnd[24])
+                    ListData[i] = tGuganCenter[24];
 
                 for (int j = 0; j < 25; j++)
                 {
-                    if (ListData[i] >= Gugan1[j] && ListData[i] < Gugan2[j])
+                    if (ListData[i] >= tGuganBegin[j] && ListData[i] < tGuganEnd[j])
                     {
                         Gcnt[j]++;
                         break;
@@ -208,7 +207,7 @@ namespace DALSARIO.Controller
             #region 여기 칼럼이 민감함
             // Mean and sigma come from bin centres, not raw values, so they are quantised to the
             // bin width.
-            double xbar = Gugan3[12] + tGAP * gxCountSum / COUNT;
+            double xbar = tGuganCenter[12] + tGAP * gxCountSum / COUNT;
             double sig = tGAP * Math.Sqrt(((double)gxCount2Sum / (double)COUNT) - ((double)gxCountSum / (double)COUNT * (double)gxCountSum / (double)COUNT));
 
             // A zero sigma is replaced by 0.1 so the divisions below stay finite.
@@ -286,24 +285,24 @@ namespace DALSARIO.Controller
             else
                 SIGLevel = Math.Min(Math.Abs(USL_SIG), Math.Abs(LSL_SIG));
 
-            var R2 = Math.Round(CPK, 2);
+            var cpkRounded = Math.Round(CPK, 2);
             var CPKCLASS = "";
 
             // Grades use CPK rounded to 2 decimals. Exactly 2.00 is grade 1, while 1.67, 1.33,
             // 1.00, 0.67 and 0.33 each fall into the lower grade.
-            if (R2 >= 2)
+            if (cpkRounded >= 2)
                 CPKCLASS = "1 등급";
-            else if (R2 > 1.67)
+            else if (cpkRounded > 1.67)
                 CPKCLASS = "2 등급";
-            else if (R2 > 1.33)
+            else if (cpkRounded > 1.33)
                 CPKCLASS = "3 등급";
-            else if (R2 > 1.0)
+            else if (cpkRounded > 1.0)
                 CPKCLASS = "4 등급";
-            else if (R2 > 0.67)
+            else if (cpkRounded > 0.67)
                 CPKCLASS = "5 등급";
-            else if (R2 > 0.33)
+            else if (cpkRounded > 0.33)
                 CPKCLASS = "6 등급";
-            else if (R2 <= 0.33)
+            else if (cpkRounded <= 0.33)
                 CPKCLASS = "7 등급";
 
             var tStatistics = new Statistics();
@@ -331,7 +330,7 @@ namespace DALSARIO.Controller
 
             for (int i = 0; i < 25; i++)
             {
-                tGaussian[i] = (Gugan3[i] - xbar) / sig;
+                tGaussian[i] = (tGuganCenter[i] - xbar) / sig;
                 // Standard normal density at each bin centre, not scaled by the count or the bin
                 // width.
                 tNormalDist[i] = 1d / Math.Sqrt(2d * Math.PI) * Math.Exp(-1d * (tGaussian[i] * tGaussian[i] / 2));
@@ -359,9 +358,9 @@ namespace DALSARIO.Controller
             HistoPer = GxPER;
             HistoCnt = Gcnt;
             GAP = tGAP;
-            GuganBegin = Gugan1;
-            GuganEnd = Gugan2;
-            GuganCenter = Gugan3;
+            GuganBegin = tGuganBegin;
+            GuganEnd = tGuganEnd;
+            GuganCenter = tGuganCenter;
 
             #endregion
         }

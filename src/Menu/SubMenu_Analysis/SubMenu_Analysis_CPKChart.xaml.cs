@@ -142,16 +142,16 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                 // Distribution Chart
                 for (int i = 0; i < 25; i++)
                 {
-                    SeriesPoint sp01 = new SeriesPoint();
-                    sp01.Argument = (i - 12).ToString();
-                    sp01.Value = cpk.HistoPer[i];
+                    SeriesPoint barPoint = new SeriesPoint();
+                    barPoint.Argument = (i - 12).ToString();
+                    barPoint.Value = cpk.HistoPer[i];
 
-                    SeriesPoint sp02 = new SeriesPoint();
-                    sp02.Argument = (i - 12).ToString();
-                    sp02.Value = Convert.ToDouble(cpk.NormalDist[i]);
+                    SeriesPoint curvePoint = new SeriesPoint();
+                    curvePoint.Argument = (i - 12).ToString();
+                    curvePoint.Value = Convert.ToDouble(cpk.NormalDist[i]);
 
-                    _seriesBar.Points.Add(sp01);
-                    _seriesLine.Points.Add(sp02);
+                    _seriesBar.Points.Add(barPoint);
+                    _seriesLine.Points.Add(curvePoint);
 
                     totalList.Add(new SPCList()
                     {
@@ -188,9 +188,9 @@ namespace DALSARIO.Menu.SubMenu_Analysis
 
                 // DrawChart only ever assigns a List<SPCList>, so this cast holds for any non-null
                 // source.
-                List<SPCList> vs = _grid.ItemsSource as List<SPCList>;
+                List<SPCList> list = _grid.ItemsSource as List<SPCList>;
 
-                if (vs.Count == 0)
+                if (list.Count == 0)
                 {
                     DXMessageBox.Show("데이터가 존재하지 않습니다." + "\n" + "데이터를 생성한 후에 다시 시도하세요.", "알림", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
@@ -201,7 +201,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                     Width = 1024,
                     Height = 768,
                     Title = "SPC CPK Chart - 엑셀 내보내기",
-                    Content = new Report.Excel.ExportToExcel_CPK((vs as Object)),
+                    Content = new Report.Excel.ExportToExcel_CPK((list as Object)),
                     WindowStartupLocation = WindowStartupLocation.CenterScreen
                 };
 

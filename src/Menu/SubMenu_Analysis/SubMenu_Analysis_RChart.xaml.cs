@@ -13,7 +13,7 @@ using System.Windows.Controls;
 namespace DALSARIO.Menu.SubMenu_Analysis
 {
     /// <summary>
-    /// SubMenu_Analysis_RChart.xaml 의 교호 논리
+    /// SubMenu_Analysis_RChart.xaml에 대한 상호 작용 논리
     /// </summary>
     public partial class SubMenu_Analysis_RChart : UserControl
     {

@@ -165,20 +165,20 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                 for (int i = 0; i < 25; i++)
                 {
                     //Bar Chart
-                    SeriesPoint Item1 = new SeriesPoint();
+                    SeriesPoint barPoint = new SeriesPoint();
                     // Bucket labels run from -12 to 12, with the middle bucket (i = 12) labelled
                     // 0, so bar, curve and table rows share the same argument text.
-                    Item1.Argument = (i - 12).ToString();
-                    Item1.Value = cpk.HistoPer[i];
+                    barPoint.Argument = (i - 12).ToString();
+                    barPoint.Value = cpk.HistoPer[i];
 
                     //Line Chart
-                    SeriesPoint Item2 = new SeriesPoint();
-                    Item2.Argument = (i - 12).ToString();
-                    Item2.Value = Convert.ToDouble(cpk.NormalDist[i]);
+                    SeriesPoint curvePoint = new SeriesPoint();
+                    curvePoint.Argument = (i - 12).ToString();
+                    curvePoint.Value = Convert.ToDouble(cpk.NormalDist[i]);
 
                     //Add        
-                    _seriesBar.Points.Add(Item1);
-                    _seriesLine.Points.Add(Item2);
+                    _seriesBar.Points.Add(barPoint);
+                    _seriesLine.Points.Add(curvePoint);
 
                     tableValue.Add(new SubMenu_Analysis.SPCList
                     {

@@ -42,7 +42,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
         }
 
         #region ▶ 기능
-        // 10. 조회할 항목을 바르게 선택하세요
+        // 조회할 항목을 바르게 선택하세요
         private bool IsNullCheck()
         {
             try
@@ -59,7 +59,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
             return true;
         }
 
-        #region ▶ SubMenu_02_02
+        #region ▶ 조회
         private void btnSearch_Click(object sender, EventArgs e)
         {
             try

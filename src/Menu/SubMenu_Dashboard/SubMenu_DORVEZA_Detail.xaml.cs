@@ -487,17 +487,17 @@ namespace DALSARIO.Menu.SubMenu_Dashboard
                 List<SPCList> list = new List<SPCList>();
                 for (int i = 0; i < 25; i++)
                 {
-                    SeriesPoint point1 = new SeriesPoint();
+                    SeriesPoint barPoint = new SeriesPoint();
                     // Bins are labelled -12..12 with 0 as the middle bin.
-                    point1.Argument = (i - 12).ToString();
-                    point1.Value = cpk.HistoPer[i];
+                    barPoint.Argument = (i - 12).ToString();
+                    barPoint.Value = cpk.HistoPer[i];
 
-                    SeriesPoint point2 = new SeriesPoint();
-                    point2.Argument = (i - 12).ToString();
-                    point2.Value = cpk.NormalDist[i];
+                    SeriesPoint curvePoint = new SeriesPoint();
+                    curvePoint.Argument = (i - 12).ToString();
+                    curvePoint.Value = cpk.NormalDist[i];
 
-                    _seriesBar.Points.Add(point1);
-                    _seriesLine.Points.Add(point2);
+                    _seriesBar.Points.Add(barPoint);
+                    _seriesLine.Points.Add(curvePoint);
 
                     list.Add(new SPCList
                     {

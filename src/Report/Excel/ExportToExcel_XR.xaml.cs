@@ -23,9 +23,9 @@ namespace DALSARIO.Report.Excel
             InitializeComponent();
         }
         /// <summary>
-        /// obj fills the first sheet (X Bar) and obj1 the second (R), each a List&lt;XRList&gt;.
+        /// obj fills the first sheet (X Bar) and objR the second (R), each a List&lt;XRList&gt;.
         /// </summary>
-        public ExportToExcel_XR(Object obj, Object obj1)
+        public ExportToExcel_XR(Object obj, Object objR)
         {
             InitializeComponent();
             try
@@ -71,36 +71,36 @@ namespace DALSARIO.Report.Excel
                 }
 
                 // 두번째 page
-                var list1 = obj1 as List<XRList>;
+                var listR = objR as List<XRList>;
 
                 // Appended after the first sheet. The first sheet stays active, so it is the one
                 // shown.
-                Worksheet worksheet1 = this._spreadsheetControl.Document.Worksheets.Add();
-                RowCollection rowCollection1 = worksheet1.Rows;
-                worksheet1.Name = string.Format("SPC-R-CHART_{0}", DateTime.Now.ToString("yyyy-MM-dd"));
-                worksheet1.FreezeRows(0);
+                Worksheet worksheetR = this._spreadsheetControl.Document.Worksheets.Add();
+                RowCollection rowCollectionR = worksheetR.Rows;
+                worksheetR.Name = string.Format("SPC-R-CHART_{0}", DateTime.Now.ToString("yyyy-MM-dd"));
+                worksheetR.FreezeRows(0);
                 // The same columnOptions is reused, so both sheets share headers, widths and the
                 // header range.
-                string range1 = columnOptions[0].Cell + 1 + ":" + columnOptions[columnOptions.Count - 1].Cell + 1;
-                // The fill is applied through worksheet1.Range, so it colors this sheet and not
+                string rangeR = columnOptions[0].Cell + 1 + ":" + columnOptions[columnOptions.Count - 1].Cell + 1;
+                // The fill is applied through worksheetR.Range, so it colors this sheet and not
                 // the active one.
-                worksheet1.Range[range1].FillColor = DevExpress.Utils.DXColor.Yellow;
+                worksheetR.Range[rangeR].FillColor = DevExpress.Utils.DXColor.Yellow;
 
                 for (int i = 0; i < columnOptions.Count; i++)
                 {
-                    rowCollection1[0][i].SetValue(columnOptions[i].Text);
-                    rowCollection1[0][i].ColumnWidthInCharacters = columnOptions[i].Width;
-                    rowCollection1[0][i].Alignment.Horizontal = columnOptions[i].Alignment;
+                    rowCollectionR[0][i].SetValue(columnOptions[i].Text);
+                    rowCollectionR[0][i].ColumnWidthInCharacters = columnOptions[i].Width;
+                    rowCollectionR[0][i].Alignment.Horizontal = columnOptions[i].Alignment;
                 }
 
-                // A null obj1 throws here, after the first sheet is already complete, leaving a
+                // A null objR throws here, after the first sheet is already complete, leaving a
                 // filled first sheet and a blank second one.
-                for (int i = 0; i < list1.Count; i++)
+                for (int i = 0; i < listR.Count; i++)
                 {
-                    rowCollection1[i + 1][0].SetValue(list1[i].No);
-                    rowCollection1[i + 1][1].SetValue(list1[i].Argument);
-                    rowCollection1[i + 1][2].SetValue(list1[i].Value);
-                    rowCollection1[i + 1][3].SetValue(list1[i].Count);
+                    rowCollectionR[i + 1][0].SetValue(listR[i].No);
+                    rowCollectionR[i + 1][1].SetValue(listR[i].Argument);
+                    rowCollectionR[i + 1][2].SetValue(listR[i].Value);
+                    rowCollectionR[i + 1][3].SetValue(listR[i].Count);
                 }
 
             }
