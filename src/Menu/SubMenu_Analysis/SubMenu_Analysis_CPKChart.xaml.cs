@@ -148,7 +148,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis
 
                     SeriesPoint curvePoint = new SeriesPoint();
                     curvePoint.Argument = (i - 12).ToString();
-                    curvePoint.Value = Convert.ToDouble(cpk.NormalDist[i]);
+                    curvePoint.Value = cpk.NormalDist[i];
 
                     _seriesBar.Points.Add(barPoint);
                     _seriesLine.Points.Add(curvePoint);
@@ -201,7 +201,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                     Width = 1024,
                     Height = 768,
                     Title = "SPC CPK Chart - 엑셀 내보내기",
-                    Content = new Report.Excel.ExportToExcel_CPK((list as Object)),
+                    Content = new Report.Excel.ExportToExcel_CPK(list),
                     WindowStartupLocation = WindowStartupLocation.CenterScreen
                 };
 

@@ -283,7 +283,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis
                 }
                 if (ret.Select(m => m.Value).Min() < Convert.ToDouble(LSLValueR.Value))
                 {
-                    RangeValueR.MinValue = ret.Select(m => m.Value).Min(); ;
+                    RangeValueR.MinValue = ret.Select(m => m.Value).Min();
                 }
 
                 _gridR.ItemsSource = ret;

@@ -174,7 +174,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     //Line Chart
                     SeriesPoint curvePoint = new SeriesPoint();
                     curvePoint.Argument = (i - 12).ToString();
-                    curvePoint.Value = Convert.ToDouble(cpk.NormalDist[i]);
+                    curvePoint.Value = cpk.NormalDist[i];
 
                     //Add        
                     _seriesBar.Points.Add(barPoint);

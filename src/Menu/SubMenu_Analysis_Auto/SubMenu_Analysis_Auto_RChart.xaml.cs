@@ -118,10 +118,10 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                     this.CenterValue.Value = Value;
 
                     this.USLValue_Title.Content = "USL = " + Convert.ToDouble(this.USLValue.Value).ToString("F3");
-                    this.UCLValue_Title.Content = "UCL = " + Convert.ToDouble(this.UCLValue.Value).ToString("F3"); ;
-                    this.CenterValue_Title.Content = "CENTER = " + Convert.ToDouble(this.CenterValue.Value).ToString("F3"); ;
-                    this.LCLValue_Title.Content = "LCL = " + Convert.ToDouble(this.LCLValue.Value).ToString("F3"); ;
-                    this.LSLValue_Title.Content = "LSL = " + Convert.ToDouble(this.LSLValue.Value).ToString("F3"); ;
+                    this.UCLValue_Title.Content = "UCL = " + Convert.ToDouble(this.UCLValue.Value).ToString("F3");
+                    this.CenterValue_Title.Content = "CENTER = " + Convert.ToDouble(this.CenterValue.Value).ToString("F3");
+                    this.LCLValue_Title.Content = "LCL = " + Convert.ToDouble(this.LCLValue.Value).ToString("F3");
+                    this.LSLValue_Title.Content = "LSL = " + Convert.ToDouble(this.LSLValue.Value).ToString("F3");
                     
                     // The summary labels show the raw spec texts and the raw DATV1 statistics.
                     // They do not show the shifted line positions drawn on the chart.

@@ -102,7 +102,7 @@ namespace DALSARIO.Menu.SubMenu_Analysis_Auto
                 if (list.Count > 0)
                 {
 
-                    List<double> all = new System.Collections.Generic.List<double>();
+                    List<double> all = new List<double>();
 
                     for (int i = 0; i < list.Count; i++)
                     {
