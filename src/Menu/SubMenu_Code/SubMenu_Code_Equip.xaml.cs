@@ -13,7 +13,7 @@ using DALSARIO.LIB;
 namespace DALSARIO.Menu.SubMenu_Code
 {
     /// <summary>
-    /// Submenu_Code_Equip.xaml에 대한 상호 작용 논리
+    /// SubMenu_Code_Equip.xaml에 대한 상호 작용 논리
     /// </summary>
     public partial class SubMenu_Code_Equip : UserControl
     {

@@ -19,7 +19,7 @@ using System.Windows.Media.Media3D;
 namespace DALSARIO.Menu.SubMenu_Code
 {
     /// <summary>
-    /// Submenu_Code_Item.xaml에 대한 상호 작용 논리
+    /// SubMenu_Code_Item.xaml에 대한 상호 작용 논리
     /// </summary>
     public partial class SubMenu_Code_Item : UserControl
     {
