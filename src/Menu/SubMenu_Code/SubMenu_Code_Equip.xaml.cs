@@ -315,7 +315,7 @@ namespace DALSARIO.Menu.SubMenu_Code
             }
         }
 
-        private void _tGrid_SelectionChanged2(object sender, GridSelectionChangedEventArgs e)
+        private void _tGrid2_SelectionChanged(object sender, GridSelectionChangedEventArgs e)
         {
             try
             {

@@ -83,7 +83,7 @@ namespace DALSARIO.Menu.SubMenu_Code
         }
         #endregion
 
-        #region txtSerarch Event
+        #region txtSearch Event
         /// <summary>
         /// txtSerach는 KeyUp에서 DB를 호출하지 않고
         /// 그리드내 데이터 기준으로 search event를 발생시킨다.
@@ -182,11 +182,11 @@ namespace DALSARIO.Menu.SubMenu_Code
                         // The row itself is passed as the filter, so the result depends on how the
                         // procedure uses its fields; the exact-name match below decides the
                         // duplicate.
-                        List<XPCLINE> rtn1 = XProc.GetProc<XPCLINE>(eSP.XPCLINE_GET, item);
+                        List<XPCLINE> existing = XProc.GetProc<XPCLINE>(eSP.XPCLINE_GET, item);
 
                         // The duplicate-name check applies only to new rows (LIN_Idx 0). Existing
                         // rows are saved even when another row already has that name.
-                        if (rtn1.Find(x => x.LIN_Name == item.LIN_Name) != null && item.LIN_Idx == 0)
+                        if (existing.Find(x => x.LIN_Name == item.LIN_Name) != null && item.LIN_Idx == 0)
                         {
 
                             DXMessageBox.Show("중복된 데이터가 존재합니다. 다시 입력해주세요", "WARNING", MessageBoxButton.OK, MessageBoxImage.Hand);

@@ -79,7 +79,7 @@ namespace DALSARIO.Menu.SubMenu_Code
         }
         #endregion
 
-        #region txtSerarch Event
+        #region txtSearch Event
         /// <summary>
         /// txtSerach는 KeyUp에서 DB를 호출하지 않고
         /// 그리드내 데이터 기준으로 search event를 발생시킨다.
@@ -173,11 +173,11 @@ namespace DALSARIO.Menu.SubMenu_Code
 
                         // The row is the filter, carrying the selected line's LIN_Idx, so
                         // duplicate names are checked among the rows this call returns.
-                        List<XPCPROCESS> rtn1 = XProc.GetProc<XPCPROCESS>(eSP.XPCPROCESS_GET, item);
+                        List<XPCPROCESS> existing = XProc.GetProc<XPCPROCESS>(eSP.XPCPROCESS_GET, item);
 
                         // Only new rows (PRC_Idx 0) are checked for duplicates; renaming an
                         // existing row to an existing name is not blocked here.
-                        if (rtn1.Find(x => x.PRC_Name == item.PRC_Name) != null && item.PRC_Idx == 0)
+                        if (existing.Find(x => x.PRC_Name == item.PRC_Name) != null && item.PRC_Idx == 0)
                         {
 
                             DXMessageBox.Show("중복된 데이터가 존재합니다. 다시 입력해주세요", "WARNING", MessageBoxButton.OK, MessageBoxImage.Hand);
