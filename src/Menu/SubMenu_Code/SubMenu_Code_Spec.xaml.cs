@@ -87,11 +87,10 @@ namespace DALSARIO.Menu.SubMenu_Code
                 DevExpress.Xpf.Grid.TreeListNode n = new DevExpress.Xpf.Grid.TreeListNode();
                 n.IsChecked = true;
                 n.Content = new XPCSPEC() { No = (_tv.Nodes.Count + 1).ToString() };
-                DevExpress.Xpf.Grid.TreeListNode tn = n;
                 // Unlike the model screen, the new row is appended at the end and focused so it
                 // can be typed into at once.
-                _tv.Nodes.Add(tn);
-                _tv.FocusedNode = tn;
+                _tv.Nodes.Add(n);
+                _tv.FocusedNode = n;
             }
             catch (Exception ex)
             {

@@ -85,11 +85,10 @@ namespace DALSARIO.Menu.SubMenu_Code
         {
             try
             {
-                TreeListNode treeListNode1 = new TreeListNode() { IsChecked = true };
+                TreeListNode node = new TreeListNode() { IsChecked = true };
                 // New rows start checked so Save picks them up; the number is one past the current
                 // row count.
-                treeListNode1.Content = new DALSARIO.Entities.XPCUNOPER() { No = (_tv.Nodes.Count + 1).ToString() };
-                TreeListNode node = treeListNode1;
+                node.Content = new DALSARIO.Entities.XPCUNOPER() { No = (_tv.Nodes.Count + 1).ToString() };
 
                 // Inserted at the top so a new row is visible without scrolling.
                 _tv.Nodes.Insert(0, node);

@@ -88,10 +88,9 @@ namespace DALSARIO.Menu.SubMenu_Code
         {
             try
             {
-                TreeListNode treeListNode1 = new TreeListNode() { IsChecked = true };
+                TreeListNode node = new TreeListNode() { IsChecked = true };
                 // Numbered one past the current row count and checked so Save includes it.
-                treeListNode1.Content = new DALSARIO.Entities.XPCCODE() { No = (_tv.Nodes.Count + 1).ToString() };
-                TreeListNode node = treeListNode1;
+                node.Content = new DALSARIO.Entities.XPCCODE() { No = (_tv.Nodes.Count + 1).ToString() };
 
                 _tv.Nodes.Insert(0, node);
             }
