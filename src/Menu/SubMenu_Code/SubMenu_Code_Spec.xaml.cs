@@ -127,8 +127,8 @@ namespace DALSARIO.Menu.SubMenu_Code
                             // Existing records are matched by exact SPC_Name in the list the get
                             // procedure returns for this row; a match decides insert versus
                             // update.
-                            var chlist = LIB.XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, item).Find(x => x.SPC_Name == item.SPC_Name);
-                            if(chlist == null)
+                            var existing = LIB.XProc.GetProc<XPCSPEC>(eSP.XPCSPEC_GET, item).Find(x => x.SPC_Name == item.SPC_Name);
+                            if(existing == null)
                             {
                                 var resultCode = LIB.XProc.SetProc<XPCSPEC>(eSP.XPCSPEC_SET, item);
                                 // Only 1 counts as success and only 0 stops the loop; other codes
@@ -153,7 +153,7 @@ namespace DALSARIO.Menu.SubMenu_Code
                             {
                                 // Reusing the matched record's SPC_Idx turns this save into an
                                 // update of that record, even for a row the user added anew.
-                                item.SPC_Idx = chlist.SPC_Idx;
+                                item.SPC_Idx = existing.SPC_Idx;
                                 var resultCode = LIB.XProc.SetProc<XPCSPEC>(eSP.XPCSPEC_SET, item);
                                 if (resultCode == 1)
                                 {
