@@ -29,7 +29,15 @@ namespace DALSARIO.LIB
         /// </summary>
         public static void setConString(string Password, string UserID, string Database, string IP, string Port)
         {
-            _mConString = $"Password={Password}; Persist Security Info=True;User ID={UserID};Initial Catalog={Database};Data Source={IP},{Port}";
+            _mConString = getConString(Password, UserID, Database, IP, Port);
+        }
+
+        /// <summary>
+        /// The connection string setConString would apply, without applying it.
+        /// </summary>
+        public static string getConString(string Password, string UserID, string Database, string IP, string Port)
+        {
+            return $"Password={Password}; Persist Security Info=True;User ID={UserID};Initial Catalog={Database};Data Source={IP},{Port}";
         }
         /// <returns>반환값이 DataTable 인 프로시져</returns>
         public static DataTable mProcDT(eSP procedure, object ModelField, object CommonField, ref string strError, ref int? TotalQuery)

@@ -158,11 +158,7 @@ namespace DALSARIO.Menu.SubMenu_Setting
         {
             try
             {
-                string inUse = DBMsSql._mConString;
-                DBMsSql.setConString(_PWD, _ID, _Name, _IP, _PORT);
-                string onScreen = DBMsSql._mConString;
-                DBMsSql._mConString = inUse;
-                using (var con = new SqlConnection(onScreen))
+                using (var con = new SqlConnection(DBMsSql.getConString(_PWD, _ID, _Name, _IP, _PORT)))
                 {
                     con.Open();
                 }
